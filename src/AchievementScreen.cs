@@ -1,0 +1,11 @@
+using UnityEngine;
+using SmartLocalization;
+
+
+public class AchievementScreen : MonoBehaviour {
+	void Awake() {
+	}
+
+	public class AchievementItem {
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The handler has an empty body, so clicking does nothing.
+/// </summary>
+public class ToggleMenu_LeaveMessage : GuiPage
+{
+    public void onMouseUpLeaveMessage()
+    {
+    }
+}
