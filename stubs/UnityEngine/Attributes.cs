@@ -1,0 +1,45 @@
+// Stand-in for the Unity engine's script attributes (editor hints here; RequireComponent is honoured by AddComponent).
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ExecuteInEditMode : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+	public abstract class PropertyAttribute : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	public class HeaderAttribute : PropertyAttribute
+	{
+		public HeaderAttribute(string header) { }
+	}
+
+	public class TooltipAttribute : PropertyAttribute
+	{
+		public TooltipAttribute(string tooltip) { }
+	}
+
+	public sealed class RangeAttribute : PropertyAttribute
+	{
+		public RangeAttribute(float min, float max) { }
+	}
+}
