@@ -377,7 +377,7 @@ public class GamePlayManager : MonoBehaviour
 		// Collected 5 stars for each level => All 5 Stars Leaderboard
 		if( ProgressTracker.Instance.CountTotalStars() >= ProgressTracker.Instance.TotalLevels * 5 )
 		{
-			string leaderboardID = "YOUR_ALL_5_STARS_LEADERBOARD_ID";
+			string leaderboardID = CarneyvaleGPGS.leaderboard_all_levels__5_stars;
 			// The score is the wall-clock time since the first run, so an earlier finish gives a
 			// smaller value.
 			long score = (long)( System.DateTime.Now - ProgressTracker.Instance.FirstRunTime ).TotalMilliseconds;
@@ -388,7 +388,7 @@ public class GamePlayManager : MonoBehaviour
 		// All achievement are accomplished => All Achievement Leaderboard
 		if( ProgressTracker.Instance.IsAllAchievementCompleted() == true )
 		{
-			string leaderboardID = "YOUR_ALL_ACHIEVEMENTS_LEADERBOARD_ID";
+			string leaderboardID = CarneyvaleGPGS.leaderboard_all_achievements_unlock;
 			long score = (long)( System.DateTime.Now - ProgressTracker.Instance.FirstRunTime ).TotalMilliseconds;
 			SocialManager.Instance.reportScore( score, leaderboardID, null );
 			Debug.Log( string.Format( "Submit to leaderboard of All Achievement Earned, score: {0}", score ) );

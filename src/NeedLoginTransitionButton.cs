@@ -33,11 +33,10 @@ public class NeedLoginTransitionButton : MonoBehaviour
                 sm.requestState( mTargetState, mMode );
             else
             {
-                // A successful sign-in doesn't move to the target here; a failed one still goes
-                // there.
+                // A successful sign-in moves on to the target; a failed one stays here.
                 SignInScreen.Instance.show( (bool success) =>
                 {
-                    if( !success )
+                    if( success )
                         sm.requestState( mTargetState, mMode );
                 } );
             }                

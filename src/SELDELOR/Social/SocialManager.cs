@@ -55,10 +55,12 @@ namespace SELDELOR.Social{
 
 			#region Android
 
-			// This is the only place mSocial is assigned, and only from the Android settings.
+			// This is the only place mSocial is assigned: the game service, else Game Center, else local.
 			if(SocialSettings.AndroidSettings.UseGPGS){
 				mSocial = new SocialGPGS();
 			}
+			else if(SocialSettings.iOSSettings.UseGameCenter) mSocial = new SocialGameCenter();
+			else mSocial = new SocialLocal();
 
 			#endregion
 

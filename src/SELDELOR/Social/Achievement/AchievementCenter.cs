@@ -96,6 +96,8 @@ namespace SELDELOR.Social.Achievement
             {
                 mAchievementCenter = new AchievementCenterGPGS();
             }
+            else if (SocialSettings.iOSSettings.UseGameCenter) mAchievementCenter = new AchievementCenterGameCenter();
+            else mAchievementCenter = new AchievementCenterLocal();
 
             if (SocialManager.Instance.mEnableAchievement)
             {

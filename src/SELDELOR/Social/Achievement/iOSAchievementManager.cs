@@ -31,7 +31,7 @@ namespace SELDELOR.Social.Achievement
         {
             bool success = false;
             string errorMessage = string.Empty;
-            var dic = SELDELOR.MiniJsonExtensions.hashtableFromJson(data);
+            var dic = MiniJsonExtensions.hashtableFromJson(data);
             foreach (string key in dic.Keys)
             {
                 switch (key)
@@ -54,7 +54,7 @@ namespace SELDELOR.Social.Achievement
 
             if (!success)
             {
-                SELDELOR.Logger.Log("iOSGKAchievementErrorMessage: " + errorMessage);
+                SELDELOR.Social.Logger.Log("iOSGKAchievementErrorMessage: " + errorMessage);
             }
         }
     }
