@@ -225,32 +225,9 @@ public static class Prefabs
         missile.AddComponent<Rigidbody2D>().gravityScale = 0;
         CircleCollider2D c = missile.AddComponent<CircleCollider2D>();
         c.radius = 0.3f;
-        c.isTrigger = true;
         missile.AddComponent<Missile>();
         missile.AddComponent<tk2dSprite>().SetSprite( "missile" );
 
         Engine.CreatePrefab( "StarEarned" ).AddComponent<tk2dSprite>().SetSprite( "star_earned" );
-    }
-}
-
-/// <summary>
-/// The missile a MissleLauncher fires (its script is not among the sources): it flies along its up
-/// axis, and a hit on the Slinky is a fatal hit.
-/// </summary>
-public class Missile : MonoBehaviour
-{
-    public float mSpeed = 12f;
-
-    void Start()
-    {
-        GetComponent<Rigidbody2D>().velocity = transform.up * mSpeed;
-    }
-
-    void OnTriggerEnter2D( Collider2D other )
-    {
-        if( Slinky.instance == null || other.gameObject != Slinky.instance.gameObject )
-            return;
-        Slinky.instance.doFatalHit();
-        Destroy( gameObject );
     }
 }
