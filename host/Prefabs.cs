@@ -143,6 +143,7 @@ public static class Make
 
         SoundManager sound = add<SoundManager>( "SoundManager", null );
         sound.mAudioSourceMusic = sound.gameObject.AddComponent<AudioSource>();
+        sound.mAudioSourceMusic.loop = true;
         sound.mSFX2DPrefab = Resources.Load<GameObject>( "SFX2D" );
         sound.mSFX3DPrefab = Resources.Load<GameObject>( "SFX3D" );
         add<SocialManager>( "SocialManager", null ).mEnableAchievement = true;

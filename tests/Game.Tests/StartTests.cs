@@ -8,5 +8,8 @@ public class StartTests : World
         Game.Start();
         run( "wait 10" );
         Assert.Equal( "MainMenu", top( "MenuUI" ) );
+        UnityEngine.AudioSource music = SoundManager.Instance.mAudioSourceMusic;
+        Assert.Equal( "Main_Menu", music.clip.name );
+        Assert.True( music.isPlaying );
     }
 }
