@@ -22,7 +22,7 @@ public static class StringUtils
         {
             foreach (char c in value)
             {
-                if (c < 20 || c > 0x7e)
+                if (c < 0x20 || c > 0x7e)
                 {
                     return false;
                 }
