@@ -21,9 +21,8 @@ namespace SELDELOR.Social.Achievement
         {
             get
             {
-                // Returns a shallow copy. Changes to the returned table do not reach the stored
-                // data unless they are written back through it.
-                return mHashtable.Clone() as Hashtable;
+                // The stored table itself, so AchievementCenter.save writes into the section it saves.
+                return mHashtable;
             }
         }
 
