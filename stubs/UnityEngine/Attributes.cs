@@ -25,21 +25,4 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 	public abstract class PropertyAttribute : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
-	public class HeaderAttribute : PropertyAttribute
-	{
-		public HeaderAttribute(string header) { }
-	}
-
-	public class TooltipAttribute : PropertyAttribute
-	{
-		public TooltipAttribute(string tooltip) { }
-	}
-
-	public sealed class RangeAttribute : PropertyAttribute
-	{
-		public RangeAttribute(float min, float max) { }
-	}
 }

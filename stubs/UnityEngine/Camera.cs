@@ -4,7 +4,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic { get; set; } = true;
 		/// Half the view's height in world units.
 		public float orthographicSize { get; set; } = 5f;
 
@@ -53,10 +52,10 @@ namespace UnityEngine
 	{
 		Vector3 mSize;
 
-		/// Centred on the object's position; only the size set here is kept.
+		/// Only the size is kept: nothing reads a centre.
 		public Bounds bounds
 		{
-			get { return new Bounds(transform.position, mSize); }
+			get { return new Bounds(Vector3.zero, mSize); }
 			set { mSize = value.size; }
 		}
 	}

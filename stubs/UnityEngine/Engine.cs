@@ -53,7 +53,6 @@ namespace UnityEngine
 			Input.sButtons[button] = down;
 		}
 
-		public static void SetMousePosition(Vector3 screenPosition) { Input.sMousePosition = screenPosition; }
 		public static void SetTouches(params Touch[] touches) { Input.sTouches = (Touch[])touches.Clone(); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.sAcceleration = acceleration; }
 		public static void SetPersistentDataPath(string path) { Application.sPersistentDataPath = path; PlayerPrefs.sPrefs = null; }

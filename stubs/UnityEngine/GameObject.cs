@@ -67,22 +67,16 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponent<T>()
-		{
-			foreach (Component c in mComponents) if (c is T t && !c.mDestroyed) return t;
-			return default(T);
-		}
+		public T GetComponent<T>() { return (T)(object)getComponent(typeof(T)); }
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-		internal T GetComponentInChildren<T>(bool includeInactive)
+		public T GetComponentInChildren<T>()
 		{
-			if (!includeInactive && !activeInHierarchy) return default(T);
+			if (!activeInHierarchy) return default(T);
 			T found = GetComponent<T>();
 			if (found != null) return found;
 			foreach (Transform child in mTransform.mChildren)
 			{
-				found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+				found = child.gameObject.GetComponentInChildren<T>();
 				if (found != null) return found;
 			}
 			return default(T);

@@ -3,16 +3,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { Escape = 27 }
 
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public enum TouchPhase { Began = 0, Stationary = 2, Ended = 3 }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
+		public Vector2 deltaPosition { get; }
+		public float deltaTime { get; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -20,14 +20,14 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<KeyCode> sKeysDown = new HashSet<KeyCode>();
 		internal static readonly bool[] sButtons = new bool[3], sButtonsDown = new bool[3];
-		internal static Vector3 sMousePosition, sAcceleration;
+		internal static Vector3 sAcceleration;
 		internal static Touch[] sTouches = new Touch[0];
 
 		internal static void reset()
 		{
 			endFrame();
 			System.Array.Clear(sButtons);
-			sMousePosition = sAcceleration = Vector3.zero;
+			sAcceleration = Vector3.zero;
 			sTouches = new Touch[0];
 		}
 
@@ -38,9 +38,7 @@ namespace UnityEngine
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return sKeysDown.Contains(key); }
-		public static bool GetMouseButton(int button) { return sButtons[button]; }
 		public static bool GetMouseButtonDown(int button) { return sButtonsDown[button]; }
-		public static Vector3 mousePosition { get { return sMousePosition; } }
 		public static Touch[] touches { get { return (Touch[])sTouches.Clone(); } }
 		public static int touchCount { get { return sTouches.Length; } }
 		public static Vector3 acceleration { get { return sAcceleration; } }

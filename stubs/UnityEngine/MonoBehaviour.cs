@@ -37,9 +37,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour mOwner;
 		internal IEnumerator mRoutine;
@@ -51,17 +49,17 @@ namespace UnityEngine
 		internal Coroutine() { }
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float mSeconds;
 		public WaitForSeconds(float seconds) { mSeconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
+	public sealed class WaitForFixedUpdate { }
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		internal string mScene;
 		internal float mProgress;

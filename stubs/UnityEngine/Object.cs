@@ -34,9 +34,11 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			GameObject go = gameObjectOf(target);
 			if (go != null) go.transform.root.gameObject.mDontDestroy = true;
 		}
+
+		internal static GameObject gameObjectOf(Object o) { return o as GameObject ?? (o as Component)?.gameObject; }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.clone(original); }
 
@@ -51,8 +53,8 @@ namespace UnityEngine
 	{
 		internal static Object clone(Object original, bool place = false, Vector3 position = default, Quaternion rotation = default)
 		{
-			if (isNullArg(original)) return null;
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
+			if (Object.isNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject src = Object.gameObjectOf(original);
 			if (src == null)
 			{
 				Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
@@ -76,13 +78,6 @@ namespace UnityEngine
 			if (World.sDefer == 0) World.refresh(root);
 			return map[original];
 		}
-
-		static bool isNullArg(Object o)
-		{
-			if (!isNull(o)) return false;
-			throw new ArgumentException("The Object you want to instantiate is null.");
-		}
-		static bool isNull(Object o) { return Object.isNull(o); }
 
 		static GameObject cloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
@@ -131,32 +126,31 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo f in fieldsOf(from.GetType()))
 			{
-				object v = copyValue(f.GetValue(from), f.FieldType, map, depth);
+				object v = copyValue(f.GetValue(from), map, depth);
 				if (v != skip) f.SetValue(to, v);
 			}
 		}
 
 		static readonly object skip = new object();
 
-		static object copyValue(object v, Type type, Dictionary<Object, Object> map, int depth)
+		static object copyValue(object v, Dictionary<Object, Object> map, int depth)
 		{
 			if (v == null) return null;
 			if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
 			Type vt = v.GetType();
-			if (vt.IsPrimitive || vt.IsEnum || v is string || vt.IsValueType) return v;
+			if (vt.IsValueType || v is string) return v;
 			if (depth > 10) return skip;
 			if (v is Array a)
 			{
 				Type et = vt.GetElementType();
 				Array na = Array.CreateInstance(et, a.Length);
-				for (int i = 0; i < a.Length; i++) { object e = copyValue(a.GetValue(i), et, map, depth + 1); if (e != skip) na.SetValue(e, i); }
+				for (int i = 0; i < a.Length; i++) { object e = copyValue(a.GetValue(i), map, depth + 1); if (e != skip) na.SetValue(e, i); }
 				return na;
 			}
 			if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var nl = (IList)Activator.CreateInstance(vt);
-				Type et = vt.GetGenericArguments()[0];
-				foreach (object e in (IList)v) { object c = copyValue(e, et, map, depth + 1); nl.Add(c == skip ? null : c); }
+				foreach (object e in (IList)v) { object c = copyValue(e, map, depth + 1); nl.Add(c == skip ? null : c); }
 				return nl;
 			}
 			if (vt.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(vt) && vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)

@@ -15,8 +15,7 @@ namespace UnityEngine
 		public float angularVelocity { get; set; }
 		Vector2 mForce;
 		float mRotation;
-		bool mMoveRotation;
-		float mMoveRotationTarget;
+		float? mMoveRotation;
 
 		public Rigidbody2D() { Physics2DWorld.sBodies.Add(this); }
 
@@ -39,8 +38,7 @@ namespace UnityEngine
 		/// Turns the body to the angle (degrees) at the next physics step.
 		public void MoveRotation(float angle)
 		{
-			mMoveRotation = true;
-			mMoveRotationTarget = angle;
+			mMoveRotation = angle;
 		}
 
 		internal void setPosition(Vector2 p)
@@ -56,15 +54,15 @@ namespace UnityEngine
 				velocity = velocity + (new Vector2(0, -9.81f * gravityScale) + mForce) * dt;
 			mForce = Vector2.zero;
 			if (velocity.x != 0 || velocity.y != 0) setPosition(start + velocity * dt);
-			if (mMoveRotation) rotation = mMoveRotationTarget;
+			if (mMoveRotation != null) rotation = mMoveRotation.Value;
 			else if (angularVelocity != 0) rotation = mRotation + angularVelocity * dt;
-			mMoveRotation = false;
+			mMoveRotation = null;
 		}
 	}
 
 	public class Collider2D : Behaviour
 	{
-		public Vector2 offset { get; set; }
+		public Vector2 offset { get; }
 		public bool isTrigger { get; set; }
 
 		public Collider2D() { Physics2DWorld.sColliders.Add(this); }
@@ -131,10 +129,8 @@ namespace UnityEngine
 		public Rigidbody2D connectedBody { get; set; }
 	}
 
-	public class AnchoredJoint2D : Joint2D { }
-
 	/// Keeps connectedBody at distance from this object's position.
-	public sealed class DistanceJoint2D : AnchoredJoint2D
+	public sealed class DistanceJoint2D : Joint2D
 	{
 		public float distance { get; set; } = 1f;
 

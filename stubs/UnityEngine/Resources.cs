@@ -24,14 +24,14 @@ namespace UnityEngine
 	public static class Resources
 	{
 		internal static readonly Dictionary<(string, Type), Object> sCache = new Dictionary<(string, Type), Object>();
-		static readonly string[] sTextExtensions = { ".txt", ".xml", ".json", ".bytes", ".csv" };
+		static readonly string[] sTextExtensions = { ".txt", ".xml", ".json" };
 
 		static string root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		/// A template for GameObject/Component types; then TextAsset (.txt .xml .json .bytes .csv), AudioClip (.wav),
+		/// A template for GameObject/Component types; then TextAsset (.txt .xml .json), AudioClip (.wav),
 		/// and any other Object type from <path>.json. Missing: null.
 		internal static Object Load(string path, Type type)
 		{

@@ -8,9 +8,8 @@ namespace UnityEngine
 		public static float timeScale { get { return World.sTimeScale; } set { World.sTimeScale = value < 0 ? 0 : value; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float fixedTime { get { return (float)World.sFixedTime; } }
-		public static float unscaledDeltaTime { get { return World.sUnscaledDelta; } }
-		public static float unscaledTime { get { return (float)World.sUnscaledTime; } }
-		public static float realtimeSinceStartup { get { return (float)World.sRealtime; } }
+		public static float unscaledDeltaTime { get { return 0.02f; } }
+		public static float realtimeSinceStartup { get { return (float)(World.sFrame * 0.02); } }
 		public static float maximumDeltaTime { get { return 0.3333333f; } }
 		public static int frameCount { get { return World.sFrame; } }
 	}

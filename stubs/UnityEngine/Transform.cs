@@ -14,17 +14,12 @@ namespace UnityEngine
 
 		internal Transform() { }
 
-		public bool hasChanged { get; set; } = true;
+		/// True from the start and nothing here resets it (as in Unity, only scripts clear it; ours never do).
+		public bool hasChanged { get { return true; } }
 
-		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; changed(); } }
-		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; changed(); } }
-		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; changed(); } }
-
-		void changed()
-		{
-			hasChanged = true;
-			foreach (Transform c in mChildren) c.changed();
-		}
+		public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
+		public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
+		public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
 
 		public Vector3 position
 		{
@@ -65,8 +60,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return mParent; } set { SetParent(value, true); } }
 
-		public void SetParent(Transform parent) { SetParent(parent, true); }
-
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (parent == mParent) return;
@@ -83,7 +76,6 @@ namespace UnityEngine
 				Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
 				localScale = new Vector3(div(scale.x, ps.x), div(scale.y, ps.y), div(scale.z, ps.z));
 			}
-			changed();
 			if (parent != null && parent.gameObject.isPrefab && !gameObject.isPrefab) World.makeTemplate(gameObject);
 			World.refresh(gameObject);
 		}

@@ -22,8 +22,8 @@ namespace UnityEngine
 		/// While above zero (a scene builder or a clone is being made) new objects get no Awake/OnEnable yet.
 		internal static int sDefer;
 		internal static int sFrame, sFixedSteps;
-		internal static double sTime, sFixedTime, sUnscaledTime, sRealtime;
-		internal static float sTimeScale = 1f, sDeltaTime = 0.02f, sUnscaledDelta = 0.02f;
+		internal static double sTime, sFixedTime;
+		internal static float sTimeScale = 1f, sDeltaTime = 0.02f;
 		internal static bool sInFixed, sQuit;
 
 		internal static void reset()
@@ -33,8 +33,8 @@ namespace UnityEngine
 			sObjects.Clear(); sBehaviours.Clear(); sCoroutines.Clear(); sInvokes.Clear(); sToDestroy.Clear();
 			sScenes.Clear(); sPrefabs.Clear(); sLoads.Clear();
 			sActiveScene = ""; sPendingScene = null; sDefer = 0;
-			sFrame = sFixedSteps = 0; sTime = sFixedTime = sUnscaledTime = sRealtime = 0;
-			sTimeScale = 1f; sDeltaTime = sUnscaledDelta = 0.02f; sInFixed = sQuit = false;
+			sFrame = sFixedSteps = 0; sTime = sFixedTime = 0;
+			sTimeScale = 1f; sDeltaTime = 0.02f; sInFixed = sQuit = false;
 		}
 
 		static void kill(GameObject go)
@@ -81,17 +81,20 @@ namespace UnityEngine
 		{
 			GameObject go = mb.mGameObject;
 			if (go.isPrefab || mb.mDestroyed) return;
-			if (go.activeInHierarchy && mb.mEnabled)
-			{
-				if (sDefer > 0) return;
-				if (!mb.mAwoken) { mb.mAwoken = true; send(mb, "Awake"); }
-				if (!mb.mEnableSent && mb.mEnabled && go.activeInHierarchy && !mb.mDestroyed) { mb.mEnableSent = true; send(mb, "OnEnable"); }
-			}
-			else
-			{
-				if (go.activeInHierarchy && !mb.mAwoken && sDefer == 0) { mb.mAwoken = true; send(mb, "Awake"); }
-				if (mb.mEnableSent) { mb.mEnableSent = false; send(mb, "OnDisable"); }
-			}
+			bool on = go.activeInHierarchy && mb.mEnabled;
+			if (go.activeInHierarchy && sDefer == 0) awake(mb);
+			if (!on) disable(mb);
+			else if (sDefer == 0 && !mb.mEnableSent && mb.mEnabled && go.activeInHierarchy && !mb.mDestroyed) { mb.mEnableSent = true; send(mb, "OnEnable"); }
+		}
+
+		static void awake(MonoBehaviour mb)
+		{
+			if (!mb.mAwoken) { mb.mAwoken = true; send(mb, "Awake"); }
+		}
+
+		static void disable(MonoBehaviour mb)
+		{
+			if (mb.mEnableSent) { mb.mEnableSent = false; send(mb, "OnDisable"); }
 		}
 
 		/// Depth first over the object and its children, after an activation change.
@@ -152,7 +155,7 @@ namespace UnityEngine
 		static void finish(MonoBehaviour mb)
 		{
 			mb.StopAllCoroutines();
-			if (mb.mEnableSent) { mb.mEnableSent = false; send(mb, "OnDisable"); }
+			disable(mb);
 			if (mb.mAwoken && !mb.mDestroyed && !mb.mGameObject.isPrefab) send(mb, "OnDestroy");
 			mb.mDestroyed = true;
 		}
@@ -216,10 +219,7 @@ namespace UnityEngine
 		{
 			sFrame++;
 			sDeltaTime = 0.02f * sTimeScale;
-			sUnscaledDelta = 0.02f;
 			sTime += sDeltaTime;
-			sUnscaledTime += 0.02;
-			sRealtime += 0.02;
 
 			foreach (MonoBehaviour mb in sBehaviours.ToArray())
 				if (!mb.mStarted && mb.mAwoken && live(mb)) { mb.mStarted = true; send(mb, "Start"); }
@@ -307,7 +307,7 @@ namespace UnityEngine
 		{
 			if (go.mDestroyed || go.isPrefab || !go.activeInHierarchy) return;
 			foreach (Component c in go.mComponents.ToArray())
-				if (c is MonoBehaviour mb && !mb.mAwoken && !mb.mDestroyed && go.activeInHierarchy) { mb.mAwoken = true; send(mb, "Awake"); }
+				if (c is MonoBehaviour mb && !mb.mDestroyed && go.activeInHierarchy) awake(mb);
 			foreach (Transform t in go.transform.mChildren.ToArray()) awakeTree(t.gameObject);
 		}
 	}

@@ -8,12 +8,11 @@ public class tk2dCameraSettings
 
 public class tk2dCamera : MonoBehaviour
 {
-    public tk2dCameraSettings cameraSettings = new tk2dCameraSettings();
     [SerializeField] float mZoomFactor = 1;
     // Orthographic size at zoom 1, taken from the Camera the first time it is needed.
     [SerializeField] float mBaseSize;
 
-    public tk2dCameraSettings CameraSettings { get { return cameraSettings; } }
+    public tk2dCameraSettings CameraSettings { get; } = new tk2dCameraSettings();
 
     public float ZoomFactor {
         get { return mZoomFactor; }

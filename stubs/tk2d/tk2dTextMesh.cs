@@ -12,7 +12,7 @@ public class tk2dTextMesh : MonoBehaviour
 
     public string text { get { return mText; } set { mText = value ?? string.Empty; Commit(); } }
     public Color color { get { return mColor; } set { mColor = value; } }
-    public Vector3 scale { get { return mScale; } set { mScale = value; Commit(); } }
+    public Vector3 scale { set { mScale = value; Commit(); } }
 
     /// <summary>
     /// Sets the Renderer's world bounds to the current text.

@@ -1,12 +1,12 @@
-// Stand-in for 2D Toolkit's tk2dUIToggleButton and tk2dUIToggleButtonGroup: clicking the toggle's
-// uiItem flips it, or, in a group, selects it there.
+// Stand-in for 2D Toolkit's tk2dUIToggleButton and tk2dUIToggleButtonGroup: clicking the tk2dUIItem on
+// the toggle's object flips it, or, in a group, selects it there.
 using System;
 using UnityEngine;
 
 public class tk2dUIToggleButton : MonoBehaviour
 {
-    public tk2dUIItem uiItem;
     [SerializeField] bool mIsOn;
+    tk2dUIItem mUIItem;
 
     internal tk2dUIToggleButtonGroup mGroup;
 
@@ -14,13 +14,13 @@ public class tk2dUIToggleButton : MonoBehaviour
 
     void OnEnable()
     {
-        if (uiItem == null) uiItem = GetComponent<tk2dUIItem>();
-        if (uiItem != null) uiItem.OnClickUIItem += onClick;
+        if (mUIItem == null) mUIItem = GetComponent<tk2dUIItem>();
+        if (mUIItem != null) mUIItem.OnClickUIItem += onClick;
     }
 
     void OnDisable()
     {
-        if (uiItem != null) uiItem.OnClickUIItem -= onClick;
+        if (mUIItem != null) mUIItem.OnClickUIItem -= onClick;
     }
 
     void onClick(tk2dUIItem item)

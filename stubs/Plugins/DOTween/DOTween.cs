@@ -222,7 +222,7 @@ namespace DG.Tweening
 		public static bool IsPlaying(this Tween t) { return t.mPlaying && !t.mKilled; }
 		public static void Kill(this Tween t) { t.mKilled = true; t.mPlaying = false; }
 
-		public static void Restart(this Tween t, bool includeDelay = true)
+		public static void Restart(this Tween t, bool includeDelay)
 		{
 			t.mBackwards = false;
 			if (t.mStarted) t.goTo(0);

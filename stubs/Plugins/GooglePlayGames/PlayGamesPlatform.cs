@@ -30,11 +30,8 @@ namespace GooglePlayGames
 			}
 		}
 
-		// Keeps the instance made earlier, as the real service does.
-		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
-		{
-			if (sInstance == null) sInstance = new PlayGamesPlatform();
-		}
+		// Keeps the instance made earlier, as the real service does; Instance makes it when first asked.
+		public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
 
 		public static PlayGamesPlatform Activate()
 		{
