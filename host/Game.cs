@@ -19,7 +19,7 @@ public static class Game
     public static void Setup( string persistentPath )
     {
         Engine.Reset();
-        Engine.SetLayerNames( "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "Grapple" );
+        Engine.SetLayerNames( "Default", "Player", "Grapple" );
         Directory.CreateDirectory( persistentPath );
         Engine.SetPersistentDataPath( persistentPath );
         Engine.RegisterScene( "main_menu", MenuScene.Build );
@@ -48,7 +48,7 @@ public static class Game
     public static bool Command( string line, TextWriter output )
     {
         string[] a = line.Split( new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries );
-        if( a.Length == 0 || a[0].StartsWith( "#" ) )
+        if( a.Length == 0 )
             return true;
         Func<int, float> f = i => float.Parse( a[i], CultureInfo.InvariantCulture );
         try

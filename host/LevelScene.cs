@@ -14,13 +14,11 @@ public static class LevelScene
         Camera cam = common();
         cam.gameObject.AddComponent<ChaseCam>();
         make( "Accelerometer", cam.transform, typeof( AccelerometerController ) );
-        BoxCollider2D background = button( "BackgroundUI", cam.transform, null ).GetComponent<BoxCollider2D>();
-        background.size = new Vector2( 1000, 1000 );
-        background.isTrigger = true;
+        box( button( "BackgroundUI", cam.transform, null ), 1000, 1000, true );
 
         LevelSettings settings = add<LevelSettings>( "LevelSettings", null );
         settings.mMapRange = new Rect( -5, -5, 30, 20 );
-        settings.mGPGSLeaderboardID = settings.mGameCenterLeaderboardID = (string)typeof( CarneyvaleGPGS ).GetField( "leaderboard_level_" + level + "__5_stars" ).GetValue( null );
+        settings.mGPGSLeaderboardID = (string)typeof( CarneyvaleGPGS ).GetField( "leaderboard_level_" + level + "__5_stars" ).GetValue( null );
         make( "GamePlayManager", null, typeof( GamePlayManager ) );
         make( "GameStats", null, typeof( GameStats ) );
         add<GrappleManager>( "GrappleManager", null ).mGrappleMask = LayerMask.GetMask( "Grapple" );
@@ -45,22 +43,13 @@ public static class LevelScene
         slinky.GetComponent<Slinky>().mSlinklyGhost = Resources.Load<GameObject>( "SlinkyGhost" );
         sprite( "Body", slinky.transform, "slinky" );
 
-        GoalPost goal = at( make( "GoalPost", null, typeof( BoxCollider2D ), typeof( GoalPost ) ), 10, 0 ).GetComponent<GoalPost>();
-        goal.GetComponent<BoxCollider2D>().size = new Vector2( 2, 4 );
-        goal.GetComponent<BoxCollider2D>().isTrigger = true;
-        sprite( "Post", goal.transform, "goalpost" );
+        GoalPost goal = box( at( make( "GoalPost", null, typeof( BoxCollider2D ), typeof( GoalPost ) ), 10, 0 ), 2, 4, true ).GetComponent<GoalPost>();
         goal.mRocket1 = rocket( "Rocket1", goal.transform, -1 );
         goal.mRocket2 = rocket( "Rocket2", goal.transform, 1 );
 
-        BoxCollider2D pit = at( make( "Pit", null, typeof( BoxCollider2D ), typeof( Pit ) ), 0, -10 ).GetComponent<BoxCollider2D>();
-        pit.size = new Vector2( 200, 2 );
-        pit.isTrigger = true;
-
-        thing( "Wall", null, "wall", -4, 0, typeof( BoxCollider2D ), typeof( Wall ) ).GetComponent<BoxCollider2D>().size = new Vector2( 1, 8 );
-
-        GameObject rotator = thing( "Rotator", null, "rotator", 5, -5, typeof( Rigidbody2D ), typeof( BoxCollider2D ), typeof( Rotator ) );
-        rotator.GetComponent<Rigidbody2D>().isKinematic = true;
-        rotator.GetComponent<BoxCollider2D>().size = new Vector2( 3, 0.5f );
+        box( at( make( "Pit", null, typeof( BoxCollider2D ), typeof( Pit ) ), 0, -10 ), 200, 2, true );
+        box( thing( "Wall", null, "wall", -4, 0, typeof( BoxCollider2D ), typeof( Wall ) ), 1, 8 );
+        box( thing( "Rotator", null, "rotator", 5, -5, typeof( Rigidbody2D ), typeof( BoxCollider2D ), typeof( Rotator ) ), 3, 0.5f ).GetComponent<Rigidbody2D>().isKinematic = true;
 
         MissleLauncher launcher = thing( "MissileLauncher", null, "missile_launcher", 0, 14, typeof( MissleLauncher ) ).GetComponent<MissleLauncher>();
         launcher.mBulletPrefab = Resources.Load<GameObject>( "Missile" );
@@ -86,6 +75,17 @@ public static class LevelScene
     static GameObject thing( string name, Transform parent, string spriteName, float x, float y, params System.Type[] comps )
     {
         return with( at( sprite( name, parent, spriteName ).gameObject, x, y ), comps );
+    }
+
+    /// <summary>
+    /// Sizes the object's BoxCollider2D, a trigger if asked.
+    /// </summary>
+    static GameObject box( GameObject go, float width, float height, bool trigger = false )
+    {
+        BoxCollider2D c = go.GetComponent<BoxCollider2D>();
+        c.size = new Vector2( width, height );
+        c.isTrigger = trigger;
+        return go;
     }
 
     static RocketFX rocket( string name, Transform parent, float x )

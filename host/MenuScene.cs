@@ -12,9 +12,8 @@ public static class MenuScene
     {
         common();
         make( "FPS", null, typeof( tk2dTextMesh ), typeof( FPSCounter ) );
-        Transform bg = make( "Backdrop", null ).transform;
-        sprite( "Background", bg, "menu_background" ).gameObject.AddComponent<SpriteRescale>();
-        sprite( "Clouds", bg, "clouds" ).gameObject.AddComponent<BGScrolling>().mResetThreshold = 20;
+        sprite( "Background", null, "menu_background" ).gameObject.AddComponent<SpriteRescale>();
+        sprite( "Clouds", null, "clouds" ).gameObject.AddComponent<BGScrolling>().mResetThreshold = 20;
 
         StateMachine sm = machine( "MenuUI", null );
         Transform ui = sm.transform;
@@ -46,7 +45,6 @@ public static class MenuScene
         splash.mStateMachine = sm;
         splash.mTargetState = login;
         splash.mDelay = 2f;
-        sprite( "Logo", splash.transform, "splash_logo" );
         login.gameObject.AddComponent<SocialLoginState>().mNextState = firstRun;
         firstRun.mTargetState = main;
 
@@ -56,22 +54,18 @@ public static class MenuScene
         spot.GetComponent<StateGOActiveRule>().mTargetState = main;
         spot.mSpotlightL = sprite( "SpotlightL", spot.transform, "spotlight" ).transform;
         spot.mSpotlightR = sprite( "SpotlightR", spot.transform, "spotlight" ).transform;
-        sprite( "Logo", m, "logo" ).gameObject.AddComponent<SL_tk2dSprite>().mOriginalName = "logo";
-        m.Find( "Logo" ).gameObject.AddComponent<TransformRescale>();
+        with( sprite( "Logo", m, "logo" ).gameObject, typeof( SL_tk2dSprite ), typeof( TransformRescale ) ).GetComponent<SL_tk2dSprite>().mOriginalName = "logo";
         sprite( "Glow", m, "glow" ).gameObject.AddComponent<TweenItemFade>();
-        go( "PlayButton", m, "btn_play", map, Mode.Replace );
-        sprite( "PlayGlow", m.Find( "PlayButton" ), "play_glow" ).gameObject.AddComponent<TweenItemScale>();
+        sprite( "PlayGlow", go( "PlayButton", m, "btn_play", map, Mode.Replace ).transform, "play_glow" ).gameObject.AddComponent<TweenItemScale>();
         go( "SettingsButton", m, "btn_settings", settings, Mode.Replace );
         go( "CreditsButton", m, "btn_credits", credits, Mode.Replace );
         go( "TutorialButton", m, "btn_tutorial", tutorial, Mode.Replace );
-        button( "AchievementsButton", m, "btn_achievements", typeof( NeedLoginTransitionButton ) ).GetComponent<NeedLoginTransitionButton>().mTargetState = achievements;
-        button( "LeaderboardsButton", m, "btn_leaderboards", typeof( NeedLoginTransitionButton ) ).GetComponent<NeedLoginTransitionButton>().mTargetState = leaderboards;
-        foreach( string b in new[] { "AchievementsButton", "LeaderboardsButton" } )
+        foreach( State s in new State[] { achievements, leaderboards } )
         {
-            m.Find( b ).GetComponent<NeedLoginTransitionButton>().mMode = Mode.Push;
-            tk2dSpriteOnOS icon = make( "Icon", m.Find( b ), typeof( tk2dSprite ), typeof( tk2dSpriteOnOS ) ).GetComponent<tk2dSpriteOnOS>();
-            icon.m_iOSName = "gamecenter_icon";
-            icon.m_androidName = "gpgs_icon";
+            NeedLoginTransitionButton b = button( s.name + "Button", m, "btn_" + s.name.ToLower(), typeof( NeedLoginTransitionButton ) ).GetComponent<NeedLoginTransitionButton>();
+            b.mTargetState = s;
+            b.mMode = Mode.Push;
+            add<tk2dSpriteOnOS>( "Icon", b.transform ).m_androidName = "gpgs_icon";
         }
         button( "HelpButton", m, "btn_help", typeof( OpenUrl ) );
         button( "ExitButton", m, "btn_exit", typeof( ExitGameButton ) );
@@ -92,8 +86,7 @@ public static class MenuScene
         CreditScreen creditScreen = c.gameObject.AddComponent<CreditScreen>();
         creditScreen.mGlobalNoClick = sm.mGlobalNoClick;
         arrows( c, out creditScreen.mButtonLeft, out creditScreen.mButtonRight );
-        creditScreen.mTextPage = make( "TextPage", c );
-        creditScreen.mCreditText = text( "CreditText", creditScreen.mTextPage.transform );
+        creditScreen.mCreditText = text( "CreditText", c );
         FitTextInBox box = creditScreen.mCreditText.gameObject.AddComponent<FitTextInBox>();
         box.mWidth = 10;
         box.mHeight = 5;

@@ -136,7 +136,6 @@ public static class Make
     public static Camera common()
     {
         Camera cam = make( "Main Camera", null, typeof( Camera ), typeof( tk2dCamera ) ).GetComponent<Camera>();
-        cam.orthographic = true;
         cam.orthographicSize = 3.6f;
         cam.transform.position = new Vector3( 0, 0, -10 );
         make( "UIManager", null, typeof( tk2dUIManager ) );
@@ -227,7 +226,6 @@ public static class Prefabs
         CircleCollider2D c = missile.AddComponent<CircleCollider2D>();
         c.radius = 0.3f;
         missile.AddComponent<Missile>();
-        missile.AddComponent<tk2dSprite>().SetSprite( "missile" );
 
         Engine.CreatePrefab( "StarEarned" ).AddComponent<tk2dSprite>().SetSprite( "star_earned" );
     }
