@@ -44,8 +44,6 @@ public abstract class LevelWorld : World
         return heard;
     }
 
-    protected static string text( string name ) { return find<tk2dTextMesh>( name ).text; }
-
     protected static Slinky slinky { get { return Slinky.instance; } }
 
     protected static Vector2 camera { get { return Camera.main.transform.position; } }
@@ -213,15 +211,18 @@ public class LevelTests : LevelWorld
         Assert.Equal( "3", text( "LifeValue" ) );
         Assert.NotNull( find( "LifePerfect" ) );
         near( new Vector2( 10, 0 ), camera, 1 );   // the opening pan again
+        LanguageManager.Instance.ChangeLanguage( "de" );   // the victory page follows the language it is shown in
         run( "wait 6", "tap 10 5", "wait 1" );
         Assert.Equal( "Victory", top( "Hud" ) );
+        Assert.Equal( "victory_german", find<tk2dSprite>( "VictorySprite" ).CurrentSprite.name );
+        Assert.Equal( "~ " + en( "results_title" ) + " ~", find( "Victory" ).transform.Find( "Title" ).GetComponent<tk2dTextMesh>().text );
     }
 
     [Fact]
     public void FromTheStageMapALevelIsWonAndEscapeGoesBackToTheMap()
     {
-        Game.Start();
-        run( "wait 10", "click PlayButton", "wait 1" );
+        menu();
+        run( "click PlayButton", "wait 1" );
         ProgressTracker.Instance.StoryInfo[0].FirstRun = false;   // the first-run tutorial is the tutorial tests' part
         run( "click Stage1", "click Stage1", "wait 8" );
         Assert.Equal( "level1", SceneManager.GetActiveScene().name );
@@ -289,15 +290,6 @@ public class LevelTests : LevelWorld
         Assert.Equal( 5, ProgressTracker.Instance.StoryInfo[0].TotalStars );
     }
 
-    [Fact]
-    public void AGoalReachedFromTheSideIsNotOverTheTop()
-    {
-        play( 1 );
-        run( "tap 10 2", "wait 1" );
-        Assert.Equal( "Victory", top( "Hud" ) );
-        Assert.False( GameStats.Instance.IsOverTheTop );
-    }
-
     [Theory]
     [InlineData( 1, 1 << 3 )]
     [InlineData( 2, 1 << 4 )]
@@ -305,7 +297,9 @@ public class LevelTests : LevelWorld
     public void WinningLevel1Or2UnlocksItsAbility( int level, int abilities )
     {
         play( level );
-        run( "tap 10 5", "wait 1" );
+        run( "tap 10 2", "wait 1" );
+        Assert.Equal( "Victory", top( "Hud" ) );
+        Assert.False( GameStats.Instance.IsOverTheTop );   // reached from the side
         Assert.Equal( abilities, ProgressTracker.Instance.Abilities );
         Assert.Equal( level == 2, Grabber.sAllowSwitchDirection );
     }
@@ -356,7 +350,7 @@ public class LevelTests : LevelWorld
         play( 1 );
         run( "key Escape", "wait 0.5", "click MapButton", "wait 0.5" );
         Assert.Equal( "MessageBox", top( "Hud" ) );
-        Assert.Equal( LanguageManager.Instance.GetTextValue( "msg_confirm_return" ), text( "Message" ) );
+        Assert.Equal( en( "msg_confirm_return" ), text( "Message" ) );
 
         run( "click NoButton", "wait 0.5" );
         Assert.Equal( "Pause", top( "Hud" ) );
@@ -364,6 +358,7 @@ public class LevelTests : LevelWorld
         run( "click MapButton", "wait 0.5", "click YesButton", "wait 3" );
         Assert.Equal( "main_menu", SceneManager.GetActiveScene().name );
         Assert.Equal( "Adventure", top( "MenuUI" ) );
+        Assert.Equal( "", StateRequestFromOthersScene.TargetState );   // the request is used once
         Assert.Equal( 1, Time.timeScale );
     }
 }

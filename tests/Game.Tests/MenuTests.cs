@@ -1,39 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using SmartLocalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Mode = StateMachine.TransitionMode;
 
-/// <summary>
-/// The menu's pages: a started main menu, texts by key, and what the program printed to the console.
-/// </summary>
-public abstract class MenuWorld : World
-{
-    protected void menu()
-    {
-        Game.Start();
-        run( "wait 6" );
-    }
-
-    protected static string en( string key ) { return LanguageManager.Instance.GetTextValue( key ); }
-
-    protected static string text( string name ) { return find<tk2dTextMesh>( name ).text; }
-
-    protected static string console( Action action )
-    {
-        TextWriter old = Console.Out;
-        var sw = new StringWriter();
-        Console.SetOut( sw );
-        try { action(); }
-        finally { Console.SetOut( old ); }
-        return sw.ToString();
-    }
-}
-
-public class MenuTests : MenuWorld
+public class MenuTests : World
 {
     [Fact]
     public void ButtonsAndEscapeMoveBetweenPages()
@@ -153,14 +124,12 @@ public class MenuTests : MenuWorld
         Assert.DoesNotContain( Engine.SceneObjects, go => go.GetComponent<LoadingScreen>() != null );
     }
 
-    [Theory]
-    [InlineData( "Adventure", "Adventure" )]
-    [InlineData( "Nowhere", "MainMenu" )]
-    public void OtherSceneAsksForAPage( string request, string page )
+    [Fact]
+    public void AnotherScenesRequestForAnUnknownPageEndsOnTheMainMenu()
     {
-        StateRequestFromOthersScene.TargetState = request;
+        StateRequestFromOthersScene.TargetState = "Nowhere";
         menu();
-        Assert.Equal( page, top( "MenuUI" ) );
+        Assert.Equal( "MainMenu", top( "MenuUI" ) );
         Assert.Equal( "", StateRequestFromOthersScene.TargetState );
     }
 }

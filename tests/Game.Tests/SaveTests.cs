@@ -6,7 +6,7 @@ using SELDELOR.Save;
 using UnityEngine;
 using Xunit;
 
-public class SaveTests : MenuWorld
+public class SaveTests : World
 {
     string savedFile { get { return Directory.GetFiles( mSaveDir, "*.dat" ).Single(); } }
 

@@ -4,7 +4,7 @@ using SmartLocalization;
 using UnityEngine;
 using Xunit;
 
-public class SettingsTests : MenuWorld
+public class SettingsTests : World
 {
     static float mixer( string name )
     {
@@ -73,20 +73,9 @@ public class SettingsTests : MenuWorld
         }
         Assert.Equal( 5, titles.Distinct().Count() );
     }
-
-    [Fact]
-    public void VictoryPageFollowsTheLanguage()
-    {
-        ProgressTracker.Instance.StoryInfo[0].FirstRun = false;
-        menu();
-        LanguageManager.Instance.ChangeLanguage( "de" );
-        run( "click PlayButton", "wait 1", "click Stage1", "wait 4", "tap 10 5", "wait 8" );
-        Assert.Equal( "victory_german", find<tk2dSprite>( "VictorySprite" ).CurrentSprite.name );
-        Assert.Equal( "~ " + en( "results_title" ) + " ~", find( "Victory" ).transform.Find( "Title" ).GetComponent<tk2dTextMesh>().text );
-    }
 }
 
-public class BrowserTests : MenuWorld
+public class BrowserTests : World
 {
     [Fact]
     public void CreditPagesWrapWithTheirNumber()

@@ -8,7 +8,7 @@ using SELDELOR.Social;
 using SELDELOR.Social.Achievement;
 using Xunit;
 
-public class SocialTests : MenuWorld
+public class SocialTests : World
 {
     static void useLocalProvider()
     {
@@ -25,6 +25,16 @@ public class SocialTests : MenuWorld
         return new Hashtable {
             ["level"] = 0, ["levelCompleted"] = completed, ["onTime"] = false, ["cleanFinish"] = false, ["collectedAll"] = false,
             ["specialStar"] = specialStar, ["timeElapsed"] = 30f, ["rocketsUsed"] = rockets, ["powerUpCollected"] = 0, ["overTheTop"] = false };
+    }
+
+    static string console( System.Action action )
+    {
+        System.IO.TextWriter old = System.Console.Out;
+        var sw = new System.IO.StringWriter();
+        System.Console.SetOut( sw );
+        try { action(); }
+        finally { System.Console.SetOut( old ); }
+        return sw.ToString();
     }
 
     List<string> pushes()

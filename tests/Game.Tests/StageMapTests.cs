@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class StageMapTests : MenuWorld
+public class StageMapTests : World
 {
     static string scene { get { return SceneManager.GetActiveScene().name; } }
 

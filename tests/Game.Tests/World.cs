@@ -51,6 +51,19 @@ public abstract class World : IDisposable
         return mOutput.ToString().Substring( before );
     }
 
+    /// <summary>
+    /// Starts the program and waits for its main menu.
+    /// </summary>
+    protected void menu()
+    {
+        Game.Start();
+        run( "wait 6" );
+    }
+
+    protected static string en( string key ) { return SmartLocalization.LanguageManager.Instance.GetTextValue( key ); }
+
+    protected static string text( string name ) { return find<tk2dTextMesh>( name ).text; }
+
     protected static GameObject find( string name )
     {
         return Engine.SceneObjects.FirstOrDefault( go => go.name == name && go.activeInHierarchy );
