@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.SocialPlatforms.GameCenter;
+using SELDELOR.Social.Achievement;
 
 /// <summary>
 /// What Unity and the project settings would do: a clean world with the layers, scenes and prefabs,
@@ -29,6 +31,8 @@ public static class Game
             Engine.RegisterScene( "level" + level, () => LevelScene.Build( level ) );
         }
         Prefabs.Register();
+        // Game Center lists the achievements its developer set up on the service: the game's own.
+        GameCenterPlatform.SetAchievementDescriptions( AchievementSettings.Instance.mAchievementDataList.Select( d => d.miOSId ).ToArray() );
         sHeld = null;
         sTouches.Clear();
     }

@@ -6,6 +6,7 @@ using GooglePlayGames;
 using SELDELOR.Save;
 using SELDELOR.Social;
 using SELDELOR.Social.Achievement;
+using UnityEngine.SocialPlatforms.GameCenter;
 using Xunit;
 
 public class SocialTests : World
@@ -103,6 +104,22 @@ public class SocialTests : World
         center.resetAllAchievements( ok => reset = ok );
         Assert.False( reset );
         Assert.Equal( 5, center.getAchievementById( "ACHIEVEMENT_ROCKET_RODEO_ID" ).CurrentValue );
+    }
+
+    [Fact]
+    public void WithoutTheGameServiceGameCenterListsAndTakesTheAchievements()
+    {
+        typeof( SocialSettings.AndroidSettingsClass ).GetField( "mUseGPGS", BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( SocialSettings.AndroidSettings, false );
+        menu();
+        run( "click AchievementsButton", "wait 2" );
+        Assert.IsType<GameCenterPlatform>( UnityEngine.Social.Active );
+        Assert.Equal( 12, AchievementCenter.Instance.AchievementDict.Count );
+        Assert.IsType<AchievementGameCenter>( AchievementCenter.Instance.getAchievementById( "ACHIEVEMENT_STAR_DREAMER_ID" ) );
+        AchievementRuleHandler.Instance.reportProgress( report( true, true, 3 ) );
+        UnityEngine.SocialPlatforms.IAchievement[] reported = null;
+        UnityEngine.Social.LoadAchievements( a => reported = a );
+        Assert.Contains( reported, a => a.id == "ACHIEVEMENT_STAR_DREAMER_ID" && a.completed );
+        Assert.Contains( reported, a => a.id == "ACHIEVEMENT_ROCKET_RODEO_ID" && !a.completed );
     }
 
     [Fact]
