@@ -297,18 +297,8 @@ namespace UnityEngine
 			sDefer++;
 			try { sScenes[name](); }
 			finally { sDefer--; }
-			// Awake for every active object of the new scene first, then OnEnable, each depth first in creation order.
-			var roots = sObjects.FindAll(o => o.transform.mParent == null);
-			foreach (GameObject go in roots) awakeTree(go);
-			foreach (GameObject go in roots) refresh(go);
-		}
-
-		static void awakeTree(GameObject go)
-		{
-			if (go.mDestroyed || go.isPrefab || !go.activeInHierarchy) return;
-			foreach (Component c in go.mComponents.ToArray())
-				if (c is MonoBehaviour mb && !mb.mDestroyed && go.activeInHierarchy) awake(mb);
-			foreach (Transform t in go.transform.mChildren.ToArray()) awakeTree(t.gameObject);
+			// Awake then OnEnable for each behaviour of the new scene's active objects, depth first in creation order.
+			foreach (GameObject go in sObjects.FindAll(o => o.transform.mParent == null)) refresh(go);
 		}
 	}
 }
