@@ -82,6 +82,11 @@ public class StateMachine : MonoBehaviour
         {
             Request request = mRequests.Dequeue();
 
+            // A page is on the stack once: pushing the top again (e.g. Escape re-asking the box it
+            // closes in the same frame) changes nothing.
+            if( request.mMode == TransitionMode.Push && isActiveState( request.mState ) )
+                continue;
+
             if( request.mMode != TransitionMode.Push && mStack.Count > 0 )
             {
                 State oldState = mStack.Pop();

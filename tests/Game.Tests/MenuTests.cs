@@ -72,6 +72,9 @@ public class MenuTests : World
         Assert.False( Engine.QuitRequested );
         run( "key Escape", "wait 1" );
         Assert.Equal( "MessageBox", top( "MenuUI" ) );
+        run( "key Escape", "wait 1" );   // closes the box, though the menu under it answers Escape too
+        Assert.Equal( "MainMenu", top( "MenuUI" ) );
+        run( "key Escape", "wait 1" );
         run( "click YesButton" );
         Assert.True( Engine.QuitRequested );
     }
