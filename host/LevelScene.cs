@@ -4,8 +4,12 @@ using Mode = StateMachine.TransitionMode;
 
 /// <summary>
 /// A "levelN" scene. The layout: the cannon at (0, 0), the goal post at (10, 0), a wide pit at
-/// y = -10, a wall behind the cannon, a grab point above the way to the goal, a rotator below it and a
-/// missile launcher high above the cannon firing down. With mLaunchSpeed 12, "tap 10 5" lands in the goal.
+/// y = -10, a wall behind the cannon, a grab point at (5, 3) above the way to the goal, a rotator below
+/// it and a missile launcher high above the cannon firing down. With mLaunchSpeed 12, "tap 10 5" lands
+/// in the goal, taking the two balloons on its way, at (1.5, 0.65) and (2.2, 0.9), and those at the
+/// bottom of a ring round the grab point: the secret star at the ring's top, then the extra lives and
+/// the map's other balloons spread evenly anticlockwise at the grabber's arm length (1.155), so a held
+/// touch that grabs the Slinky on that shot swings it through them all.
 /// </summary>
 public static class LevelScene
 {
@@ -17,10 +21,13 @@ public static class LevelScene
         box( button( "BackgroundUI", cam.transform, null ), 1000, 1000, true );
 
         LevelSettings settings = add<LevelSettings>( "LevelSettings", null );
-        settings.mMapRange = new Rect( -5, -5, 30, 20 );
+        settings.mMapRange = new Rect( -5, -2, 30, 17 );
         settings.mGPGSLeaderboardID = (string)typeof( CarneyvaleGPGS ).GetField( "leaderboard_level_" + level + "__5_stars" ).GetValue( null );
         make( "GamePlayManager", null, typeof( GamePlayManager ) );
-        make( "GameStats", null, typeof( GameStats ) );
+        LevelData map = ProgressTracker.Instance.StoryInfo[level - 1];
+        GameStats stats = add<GameStats>( "GameStats", null );
+        stats.mMaxBaloons = (int)map.CollectableCount;
+        stats.mTimeLimit = map.TimeTarget;
         add<GrappleManager>( "GrappleManager", null ).mGrappleMask = LayerMask.GetMask( "Grapple" );
         ParticleManager particles = add<ParticleManager>( "ParticleManager", null );
         particles.mSmokeParticleSystem = add<ParticleSystem>( "Smoke", particles.transform );
@@ -40,6 +47,9 @@ public static class LevelScene
 
         GameObject slinky = off( make( "Slinky", null, typeof( Rigidbody2D ), typeof( CircleCollider2D ), typeof( Slinky ) ) );
         slinky.layer = LayerMask.NameToLayer( "Player" );
+        // Light enough that the first commit's forces tell: a wall's impulse sends it back at 1.5 m/s, the
+        // grabber keeps it swinging at about 15 m/s, a tilt of 0.5 nudges it by 1.5 m/s each second.
+        slinky.GetComponent<Rigidbody2D>().mass = 0.05f;
         slinky.GetComponent<Slinky>().mSlinklyGhost = Resources.Load<GameObject>( "SlinkyGhost" );
         sprite( "Body", slinky.transform, "slinky" );
 
@@ -66,7 +76,27 @@ public static class LevelScene
         grabber.mArm = sprite( "Arm", grabber.mForeground, "grabber_arm" );
         grabber.mHand = sprite( "Hand", grabber.mForeground, "texture\\props\\grabber\\grabber_hand_open.png" );
 
+        pickup( Collectable.Kind.Baloon, 1.5f, 0.65f );
+        pickup( Collectable.Kind.Baloon, 2.2f, 0.9f );
+        int lives = (int)map.PowerUpCollectableCount, round = (int)map.CollectableCount - 2 + 1 + lives;
+        for( int i = 0; i < round; ++i )
+        {
+            float a = System.MathF.PI * (0.5f + 2f * i / round);
+            pickup( i == 0 ? Collectable.Kind.SecretStar : i <= lives ? Collectable.Kind.Life : Collectable.Kind.Baloon, 5 + 1.155f * System.MathF.Cos( a ), 3 + 1.155f * System.MathF.Sin( a ) );
+        }
+
         buildHud( level );
+    }
+
+    /// <summary>
+    /// A BalloonPickup, StarPickup or LifePickup: a small trigger.
+    /// </summary>
+    static void pickup( Collectable.Kind kind, float x, float y )
+    {
+        string name = kind == Collectable.Kind.Baloon ? "Balloon" : kind == Collectable.Kind.SecretStar ? "Star" : "Life";
+        GameObject go = thing( name + "Pickup", null, name.ToLower(), x, y, typeof( CircleCollider2D ), typeof( Collectable ) );
+        go.GetComponent<CircleCollider2D>().isTrigger = true;
+        go.GetComponent<Collectable>().mKind = kind;
     }
 
     /// <summary>

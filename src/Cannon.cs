@@ -41,6 +41,7 @@ public class Cannon : MonoBehaviour
         slinky.transform.position = transform.position;
         slinky.gameObject.SetActive( true );
         slinky.resetVelocities();
+        slinky.resetSlinkySpriteColors();
         foreach( Rigidbody2D body in slinky.GetComponentsInChildren<Rigidbody2D>() )
             body.velocity = direction * mLaunchSpeed;
 

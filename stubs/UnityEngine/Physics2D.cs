@@ -10,6 +10,7 @@ namespace UnityEngine
 	public sealed class Rigidbody2D : Component
 	{
 		public float gravityScale { get; set; } = 1f;
+		public float mass { get; set; } = 1f;
 		public bool isKinematic { get; set; }
 		public Vector2 velocity { get; set; }
 		public float angularVelocity { get; set; }
@@ -31,7 +32,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector2 force, ForceMode2D mode)
 		{
-			if (mode == ForceMode2D.Impulse) velocity = velocity + force;
+			if (mode == ForceMode2D.Impulse) velocity = velocity + force * (1f / mass);
 			else mForce = mForce + force;
 		}
 
@@ -47,11 +48,11 @@ namespace UnityEngine
 			transform.position = new Vector3(p.x, p.y, t.z);
 		}
 
-		// One step of semi-implicit Euler from the body's position at the start of the step (mass 1).
+		// One step of semi-implicit Euler from the body's position at the start of the step; forces divide by the mass, gravity doesn't.
 		internal void integrate(Vector2 start, float dt)
 		{
 			if (!isKinematic)
-				velocity = velocity + (new Vector2(0, -9.81f * gravityScale) + mForce) * dt;
+				velocity = velocity + (new Vector2(0, -9.81f * gravityScale) + mForce * (1f / mass)) * dt;
 			mForce = Vector2.zero;
 			if (velocity.x != 0 || velocity.y != 0) setPosition(start + velocity * dt);
 			if (mMoveRotation != null) rotation = mMoveRotation.Value;

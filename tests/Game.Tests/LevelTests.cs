@@ -55,7 +55,7 @@ public abstract class LevelWorld : World
 }
 
 /// <summary>
-/// Jobs 11 to 16: playing, grappling, tilting, falling, winning, pausing.
+/// Playing a level: firing, grappling, tilting, falling, pickups, winning, pausing.
 /// </summary>
 public class LevelTests : LevelWorld
 {
@@ -64,11 +64,11 @@ public class LevelTests : LevelWorld
     {
         play( 1, pan: 0.1f );
         near( new Vector2( 10, 0 ), camera );
-        Assert.Equal( "/ 2:00", text( "TimerMax" ) );
+        Assert.Equal( "/ 1:00", text( "TimerMax" ) );   // the map's time target
         Assert.Equal( "arena1", SoundManager.Instance.mAudioSourceMusic.clip.name );
 
         run( "wait 6" );
-        near( new Vector2( 0, -5 ), camera );   // the cannon's x at the map's lowest y
+        near( new Vector2( 0, -2 ), camera );   // the cannon's x at the map's lowest y, the cannon in view
         Assert.False( slinky.gameObject.activeSelf );
 
         run( "tap 3 8" );
@@ -133,6 +133,8 @@ public class LevelTests : LevelWorld
         Assert.EndsWith( "grabber_hand_closed.png", find<tk2dSprite>( "Hand" ).CurrentSprite.name );
         Assert.Contains( "grabber_grab", heard );
         Assert.True( swing > 0 );   // swung on the way it came
+        run( "wait 5" );
+        Assert.True( slinky.rigidBody.velocity.magnitude > 10 );   // the grabber keeps it swinging
 
         run( "release" );
         Assert.Null( grabber.GetComponent<DistanceJoint2D>() );
@@ -170,7 +172,7 @@ public class LevelTests : LevelWorld
         run( "wait 0.5" );
         Assert.Equal( vx, slinky.rigidBody.velocity.x, 4 );
         run( "tilt 0.8 -0.9 0", "wait 0.5" );
-        Assert.Equal( nudges, slinky.rigidBody.velocity.x > vx + 0.01f );
+        Assert.Equal( nudges, slinky.rigidBody.velocity.x > vx + 0.5f );   // 0.75 m/s more after half a second
     }
 
     [Fact]
@@ -219,41 +221,48 @@ public class LevelTests : LevelWorld
     }
 
     [Fact]
-    public void FromTheStageMapALevelIsWonAndEscapeGoesBackToTheMap()
+    public void EscapeOnTheVictoryPageGoesBackToTheMap()
     {
-        menu();
-        run( "click PlayButton", "wait 1" );
-        ProgressTracker.Instance.StoryInfo[0].FirstRun = false;   // the first-run tutorial is the tutorial tests' part
-        run( "click Stage1", "click Stage1", "wait 8" );
-        Assert.Equal( "level1", SceneManager.GetActiveScene().name );
-
-        run( "tap 10 5" );
-        HashSet<string> heard = listen( 8 );
+        play( 1 );
+        run( "tap 10 5", "wait 8" );
         Assert.Equal( "Victory", top( "Hud" ) );
-        Assert.Contains( "victory_cheers", heard );
-        foreach( string stamp in new[] { "Complete", "TimerStamp", "LifeStamp" } )
-            Assert.NotNull( find( stamp ) );
-        Assert.Null( find( "BalloonsStamp" ) );
-        Assert.Null( find( "StarStamp" ) );
-        Assert.Equal( 3, find( "StarHolder" ).transform.childCount );
-        Assert.Contains( "star_3", heard );
-        Assert.DoesNotContain( "star_4", heard );
-        Assert.Equal( 3, ProgressTracker.Instance.StoryInfo[0].TotalStars );
-        Assert.False( ProgressTracker.Instance.StoryInfo[1].Locked );
-        Assert.NotNull( find( "TapToContinue" ) );
-
         run( "key Escape", "wait 3" );
         Assert.Equal( "main_menu", SceneManager.GetActiveScene().name );
         Assert.NotNull( find( "Adventure" ) );   // under the rank screen counting the new stars
     }
 
-    [Fact]
-    public void AFlawlessWinStampsEveryMarkIsSavedAndIsReportedToTheGameService()
+    /// <summary>
+    /// Angle of the Slinky round the grab point, in degrees from 0 to 360.
+    /// </summary>
+    static float angle
     {
-        // No balloons in the level counts as all collected; the player is signed in.
-        play( 1, () => { find<GameStats>( "GameStats" ).mMaxBaloons = 0; SocialManager.Instance.login(); } );
-        GameStats.Instance.onSecretStarCollected();   // as the secret star does when taken
-        run( "tap 10 5", "wait 1.5" );
+        get
+        {
+            Vector2 r = slinky.rigidBody.position - (Vector2)find( "Grabber" ).transform.position;
+            return (Mathf.Atan2( r.y, r.x ) * Mathf.Rad2Deg + 360) % 360;
+        }
+    }
+
+    [Fact]
+    public void PickupsAreTakenOnTheShotAndTheSwingAndAFlawlessWinIsStampedSavedAndReported()
+    {
+        play( 1, () => SocialManager.Instance.login() );
+        Assert.Equal( "/ 10", text( "BalloonMax" ) );
+        run( "tap 10 5", "wait 0.25" );
+        Assert.Equal( "2", text( "BalloonValue" ) );
+        run( "key Escape", "wait 0.5", "click RetryButton", "wait 6" );
+        Assert.Equal( "0", text( "BalloonValue" ) );
+        Assert.Equal( 10, Engine.SceneObjects.Count( go => go.name == "BalloonPickup" && go.activeSelf ) );   // all put back
+
+        // The shot takes the balloons on its way, the grab point's swing all the others, the star and a life.
+        run( "tap 10 5", "hold 0 0", "wait 2" );
+        Assert.Equal( "10", text( "BalloonValue" ) );
+        Assert.NotNull( find( "BalloonPerfect" ) );
+        Assert.NotNull( find( "SecretStar" ) );
+        Assert.Equal( "4", text( "LifeValue" ) );
+        for( int i = 0; i < 100 && !(angle > 250 && angle < 265 && swing > 0); ++i )
+            Engine.Step();
+        run( "release", "wait 1" );   // let go heading for the goal
         Assert.True( GameStats.Instance.IsOverTheTop );   // entered above the post's middle
         Assert.True( find( "Rocket1" ).transform.position.y > 2.05f && find( "Rocket2" ).transform.position.y > 2.05f );   // rising
 
@@ -271,15 +280,18 @@ public class LevelTests : LevelWorld
         long ms = (long)TimeSpan.FromSeconds( GameStats.Instance.TimeElapsed ).TotalMilliseconds;
         Assert.Equal( ms, PlayGamesPlatform.Instance.GetScore( CarneyvaleGPGS.leaderboard_level_1__5_stars ) );
         foreach( string id in new[] { CarneyvaleGPGS.achievement_perfect_runner, CarneyvaleGPGS.achievement_up_the_tempo, CarneyvaleGPGS.achievement_star_dreamer,
-                                      CarneyvaleGPGS.achievement_over_the_top, CarneyvaleGPGS.achievement_flawless_run } )
+                                      CarneyvaleGPGS.achievement_over_the_top, CarneyvaleGPGS.achievement_flawless_run, CarneyvaleGPGS.achievement_elite_mission } )
             Assert.True( PlayGamesPlatform.Instance.GetAchievement( id ).IsUnlocked, id );
         Assert.Equal( 1, PlayGamesPlatform.Instance.GetAchievement( CarneyvaleGPGS.achievement_superstar ).CurrentSteps );
+        Assert.Equal( 1, PlayGamesPlatform.Instance.GetAchievement( CarneyvaleGPGS.achievement_life_saver ).CurrentSteps );
 
         // Saved: a new run finds it; winning again earns no star twice.
         restart();
         Game.Start();
         ProgressTracker progress = ProgressTracker.Instance;
         Assert.Equal( 5, progress.StoryInfo[0].TotalStars );
+        Assert.Equal( 10u, progress.StoryInfo[0].Collected );
+        Assert.Equal( 1u, progress.StoryInfo[0].PowerUpCollected );
         Assert.False( progress.StoryInfo[1].Locked );
         Assert.Equal( 1 << 3, progress.Abilities );
         Assert.Equal( Rank.NEWBIE, progress.Rank );
