@@ -9,7 +9,7 @@ public class ChaseCam : MonoBehaviour
 {
     public static ChaseCam instance { get; private set; }
 
-    // The camera closes this share of the distance to its target per second.
+    // Each frame the camera closes sFollowSpeed * deltaTime of the distance left to its target (a tenth at 0.02 s).
     const float sFollowSpeed = 5f;
     const float sZoomDuration = 1f;
 
