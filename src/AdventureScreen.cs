@@ -93,6 +93,7 @@ public class AdventureScreen : GuiPage {
 
         // Also runs when nothing was earned and the block was never shown.
         mInputBlock.SetActive(false);
+        showPopButton(true);
     }
     
     private void showPopButton(bool visible) {

@@ -59,6 +59,8 @@ public class StageMapTests : World
         Assert.Equal( "Adventure", top( "MenuUI" ) );
         Assert.Equal( 0, PostLevelData.sStarToAdd + PostLevelData.sNewEarnedFlags );
         Assert.Equal( -1, PostLevelData.sNextLevel );
+        run( "key Escape", "wait 1" );
+        Assert.Equal( "MainMenu", top( "MenuUI" ) );
     }
 
     [Fact]
