@@ -7,10 +7,15 @@ public class HomeMenuScreen : GuiPage
     public StateMachine.TransitionMode mMode = StateMachine.TransitionMode.Replace;
 
     /// <summary>
-    /// The flag is set once and never cleared, so Escape triggers at most one transition for each
-    /// instance.
+    /// Set by the first Escape and cleared each time the page is shown, so Escape triggers at most
+    /// one transition each time.
     /// </summary>
     protected bool m_isPressed = false;
+
+    void OnEnable()
+    {
+        m_isPressed = false;
+    }
 
     void Update()
     {

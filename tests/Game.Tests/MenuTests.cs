@@ -30,11 +30,11 @@ public class MenuTests : World
         Assert.Equal( "Adventure", top( "MenuUI" ) );
         run( "key Escape", "wait 1" );
         Assert.Equal( "MainMenu", top( "MenuUI" ) );
-        // The credits page answers Escape once for its life.
+        // The credits page answers Escape each time it is shown.
         run( "click CreditsButton", "wait 1", "key Escape", "wait 1" );
         Assert.Equal( "MainMenu", top( "MenuUI" ) );
         run( "click CreditsButton", "wait 1", "key Escape", "wait 1" );
-        Assert.Equal( "Credits", top( "MenuUI" ) );
+        Assert.Equal( "MainMenu", top( "MenuUI" ) );
     }
 
     [Fact]
