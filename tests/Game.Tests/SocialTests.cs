@@ -145,4 +145,23 @@ public class SocialTests : World
         ArrayList saved = (ArrayList)( (Hashtable)SaveFile.Instance.Data["AchievementSaveFile"] )["achievements"];
         Assert.Contains( saved.Cast<Hashtable>(), h => (string)h["id"] == "ACHIEVEMENT_ROCKET_RODEO_ID" && (double)h["currentValue"] == 0 );
     }
+
+    [Fact]
+    public void ProgressFromAWonLevelIsLoadedAtTheNextSignIn()
+    {
+        useLocalProvider();
+        ProgressTracker.Instance.StoryInfo[0].FirstRun = false;
+        menu();
+        run( "click AchievementsButton", "wait 2", "click PlayButton", "wait 1", "click Stage1", "wait 4", "tap 10 5", "wait 8" );
+        Assert.Equal( 1, AchievementCenter.Instance.getAchievementById( "ACHIEVEMENT_TOP_PERFORMER_ID" ).CurrentValue );
+        UnityEngine.PlayerPrefs.Save();
+        restart();
+        useLocalProvider();
+        menu();
+        // A level won signed out reports nothing and leaves the saved progress alone.
+        AchievementRuleHandler.Instance.reportProgress( report( true, true, 3 ) );
+        run( "click AchievementsButton", "wait 2" );
+        Assert.Equal( 1, AchievementCenter.Instance.getAchievementById( "ACHIEVEMENT_TOP_PERFORMER_ID" ).CurrentValue );
+        Assert.True( AchievementCenter.Instance.getAchievementById( "ACHIEVEMENT_UP_THE_TEMPO_ID" ).Completed );
+    }
 }

@@ -155,6 +155,7 @@ namespace SELDELOR.Social.Achievement
             if(SocialManager.Instance.IsLoggedIn)
             {
                 mAchievementCenter.reportProgress(id, value, callback);
+                save();
             }
         }
 
@@ -163,6 +164,7 @@ namespace SELDELOR.Social.Achievement
             if (SocialManager.Instance.IsLoggedIn)
             {
                 mAchievementCenter.reportComplete(id, callback);
+                save();
             }
         }
 
