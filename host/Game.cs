@@ -97,9 +97,10 @@ public static class Game
     }
 
     /// <summary>
-    /// A machine's click blocker is up while it runs a transition.
+    /// An active cover (a machine's click blocker during a transition, the stage map's input block, the
+    /// loading screen) takes every touch that is not on a cover.
     /// </summary>
-    static bool blocked { get { return machines.Any( sm => sm.mGlobalNoClick != null && sm.mGlobalNoClick.activeInHierarchy ); } }
+    static bool covered( tk2dUIItem item ) { return item.GetComponentInParent<ScreenCover>() == null && active.Any( go => go.GetComponent<ScreenCover>() != null ); }
 
     static bool canTake( tk2dUIItem item )
     {
@@ -108,7 +109,7 @@ public static class Game
     }
 
     /// <summary>
-    /// An item on the top page of its machine (or on no page) wins over one on a page beneath.
+    /// An item on the top page of its machine, or on no page: the top page covers the pages beneath it.
     /// </summary>
     static bool onTop( tk2dUIItem item )
     {
@@ -120,13 +121,16 @@ public static class Game
     static void click( string name, TextWriter output )
     {
         List<tk2dUIItem> items = active.Where( go => go.name == name ).Select( go => go.GetComponent<tk2dUIItem>() ).Where( i => i != null && canTake( i ) ).ToList();
+        tk2dUIItem item = items.LastOrDefault( onTop );
         if( items.Count == 0 )
             output.WriteLine( "click " + name + ": refused, no active button of that name can take a click" );
-        else if( blocked )
-            output.WriteLine( "click " + name + ": refused, input is blocked during a transition" );
+        else if( item == null )
+            output.WriteLine( "click " + name + ": refused, the button is on a page beneath the top page" );
+        else if( covered( item ) )
+            output.WriteLine( "click " + name + ": refused, a cover over the screen takes the touch" );
         else
         {
-            (items.LastOrDefault( onTop ) ?? items.Last()).SimulateClick();
+            item.SimulateClick();
             Engine.Step();
         }
     }
@@ -142,7 +146,7 @@ public static class Game
         {
             GameObject go = active.FirstOrDefault( g => g.name == "BackgroundUI" );
             tk2dUIItem item = go == null ? null : go.GetComponent<tk2dUIItem>();
-            if( item == null || blocked || machines.Any( sm => { State s = top( sm ); return s != null && s.gameObject.activeInHierarchy; } ) || !item.SimulatePress( screen ) )
+            if( item == null || covered( item ) || machines.Any( sm => { State s = top( sm ); return s != null && s.gameObject.activeInHierarchy; } ) || !item.SimulatePress( screen ) )
             {
                 output.WriteLine( "refused: no level background can take a touch now" );
                 return false;

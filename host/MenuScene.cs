@@ -109,7 +109,7 @@ public static class MenuScene
         Transform t = map.transform;
         map.mPopButton = go( "BackButton", t, "btn_back", main, Mode.Replace, true );
         go( "RankButton", t, null, rank, Mode.Push );
-        map.mInputBlock = off( make( "InputBlock", t ) );
+        map.mInputBlock = off( make( "InputBlock", t, typeof( ScreenCover ) ) );
         map.mArena2 = sprite( "Arena2", t, "arena2" ).gameObject;
         map.mToggleGroup = add<tk2dUIToggleButtonGroup>( "Stages", t );
         map.mLevelHolder = map.mToggleGroup.transform;

@@ -125,7 +125,7 @@ public static class Make
     public static StateMachine machine( string name, Transform parent )
     {
         StateMachine sm = add<StateMachine>( name, parent );
-        sm.mGlobalNoClick = off( make( "GlobalNoClick", sm.transform ) );
+        sm.mGlobalNoClick = off( make( "GlobalNoClick", sm.transform, typeof( ScreenCover ) ) );
         return sm;
     }
 
@@ -206,6 +206,7 @@ public static class Prefabs
     public static void Register()
     {
         GameObject loading = Engine.CreatePrefab( "LoadingScreen" );
+        loading.AddComponent<ScreenCover>();
         LoadingScreen screen = loading.AddComponent<LoadingScreen>();
         screen.mText = Make.text( "Text", loading.transform );
         screen.mSlinkyIcon = Make.sprite( "Icon", loading.transform, "slinky_icon" );
@@ -229,4 +230,12 @@ public static class Prefabs
 
         Engine.CreatePrefab( "StarEarned" ).AddComponent<tk2dSprite>().SetSprite( "star_earned" );
     }
+}
+
+/// <summary>
+/// Stands for a collider over the whole screen: while its object is active, touches not on that
+/// object or its children go nowhere (the host refuses them).
+/// </summary>
+public class ScreenCover : MonoBehaviour
+{
 }

@@ -63,6 +63,7 @@ public class MenuTests : World
     {
         menu();
         run( "click ExitButton", "wait 1" );
+        Assert.Contains( "refused", run( "click SettingsButton", "wait 1" ) );   // the box covers the menu
         Assert.Equal( "MessageBox", top( "MenuUI" ) );
         Assert.Equal( en( "msg_exit" ), text( "Message" ) );
         Assert.Equal( new Vector3( -1.35f, -2.025f, 0 ), find( "YesButton" ).transform.localPosition );

@@ -28,6 +28,7 @@ public class StageMapTests : World
         Assert.Equal( "main_menu", scene );
         run( "click Stage2", "wait 0.5" );
         Assert.Equal( string.Format( en( "loading_level" ), 2 ), text( "Text" ) );
+        Assert.Contains( "refused", run( "click Stage2" ) );   // the loading screen covers the map
         run( "wait 2" );
         Assert.Equal( "level2", scene );
     }
@@ -44,9 +45,12 @@ public class StageMapTests : World
         Assert.Equal( 1 | 4 | 16, PostLevelData.sNewEarnedFlags );
         run( "click TapToContinue", "wait 0.5" );
         var seen = new List<string>();
+        string refused = "";
         for( int i = 0; i < 300 && (top( "MenuUI" ) != "Rank" || find( "TapToContinue" ) == null); ++i )
         {
             Engine.Step();
+            if( find( "InputBlock" ) != null )
+                refused += run( "click Stage1" );
             LevelItemUI stage2 = find<LevelItemUI>( "Stage2" );
             foreach( string e in new[] { find( "IconTimer" ) != null ? "timer" : null, find( "IconPerfectRun" ) != null ? "perfect run" : null,
                 stage2 != null && !stage2.mIsLocked ? "stage 2 open" : null, top( "MenuUI" ) == "Rank" ? "stars " + text( "StarsToNextRank" ) : null } )
@@ -54,6 +58,7 @@ public class StageMapTests : World
                     seen.Add( e );
         }
         Assert.Equal( new[] { "timer", "perfect run", "stage 2 open", "stars 5", "stars 4", "stars 3", "stars 2" }, seen );
+        Assert.Contains( "click Stage1: refused, a cover", refused );
         Assert.Equal( en( "worldmap_act" ) + " 2", text( "Act" ) );
         run( "click TapToContinue", "wait 1" );
         Assert.Equal( "Adventure", top( "MenuUI" ) );
