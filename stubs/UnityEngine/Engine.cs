@@ -1,4 +1,4 @@
-// Not part of Unity: the host-facing controls of the engine stand-in (contract 1).
+// Not part of Unity: the host-facing controls of the engine stand-in.
 using System;
 using System.Collections.Generic;
 
@@ -46,12 +46,6 @@ namespace UnityEngine
 		}
 
 		public static void PressKey(KeyCode key) { Input.sKeysDown.Add(key); }
-
-		public static void SetMouseButton(int button, bool down)
-		{
-			if (down && !Input.sButtons[button]) Input.sButtonsDown[button] = true;
-			Input.sButtons[button] = down;
-		}
 
 		public static void SetTouches(params Touch[] touches) { Input.sTouches = (Touch[])touches.Clone(); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.sAcceleration = acceleration; }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: the host sets keys, mouse, touches and tilt through Engine.
+// Stand-in for UnityEngine.Input: the host sets keys, touches and tilt through Engine; no mouse button is ever down.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,14 +19,12 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly HashSet<KeyCode> sKeysDown = new HashSet<KeyCode>();
-		internal static readonly bool[] sButtons = new bool[3], sButtonsDown = new bool[3];
 		internal static Vector3 sAcceleration;
 		internal static Touch[] sTouches = new Touch[0];
 
 		internal static void reset()
 		{
 			endFrame();
-			System.Array.Clear(sButtons);
 			sAcceleration = Vector3.zero;
 			sTouches = new Touch[0];
 		}
@@ -34,11 +32,10 @@ namespace UnityEngine
 		internal static void endFrame()
 		{
 			sKeysDown.Clear();
-			System.Array.Clear(sButtonsDown);
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return sKeysDown.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return sButtonsDown[button]; }
+		public static bool GetMouseButtonDown(int button) { return false; }
 		public static Touch[] touches { get { return (Touch[])sTouches.Clone(); } }
 		public static int touchCount { get { return sTouches.Length; } }
 		public static Vector3 acceleration { get { return sAcceleration; } }

@@ -48,7 +48,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// Copies objects the way the editor's serialization would (see design section 2, Prefabs).
+	/// Copies objects the way the editor's serialization would.
 	internal static class Cloner
 	{
 		internal static Object clone(Object original, bool place = false, Vector3 position = default, Quaternion rotation = default)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: objects, messages, coroutines, scenes and frames (design section 2).
+// Stand-in for the Unity player loop: objects, messages, coroutines, scenes and frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;

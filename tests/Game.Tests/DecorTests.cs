@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 21: decor and screen helpers.
+/// Decor and screen helpers.
 /// </summary>
 public class DecorTests : LevelWorld
 {

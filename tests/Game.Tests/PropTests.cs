@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 17: walls, rotators, missile launchers and fatal hits.
+/// Walls, rotators, missile launchers and fatal hits.
 /// </summary>
 public class PropTests : LevelWorld
 {

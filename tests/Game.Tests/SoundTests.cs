@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Job 20: music and cues by library and name, pooled players, stop all. Every cue clip is 0.1 s long.
+/// Music and cues by library and name, pooled players, stop all. Every cue clip is 0.1 s long.
 /// </summary>
 public class SoundTests : World
 {
