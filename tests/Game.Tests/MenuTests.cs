@@ -30,11 +30,11 @@ public class MenuTests : World
         Assert.Equal( "Adventure", top( "MenuUI" ) );
         run( "key Escape", "wait 1" );
         Assert.Equal( "MainMenu", top( "MenuUI" ) );
-        // The credits page answers Escape once for its life.
+        // The credits page answers Escape each time it is shown.
         run( "click CreditsButton", "wait 1", "key Escape", "wait 1" );
         Assert.Equal( "MainMenu", top( "MenuUI" ) );
         run( "click CreditsButton", "wait 1", "key Escape", "wait 1" );
-        Assert.Equal( "Credits", top( "MenuUI" ) );
+        Assert.Equal( "MainMenu", top( "MenuUI" ) );
     }
 
     [Fact]
@@ -63,6 +63,7 @@ public class MenuTests : World
     {
         menu();
         run( "click ExitButton", "wait 1" );
+        Assert.Contains( "refused", run( "click SettingsButton", "wait 1" ) );   // the box covers the menu
         Assert.Equal( "MessageBox", top( "MenuUI" ) );
         Assert.Equal( en( "msg_exit" ), text( "Message" ) );
         Assert.Equal( new Vector3( -1.35f, -2.025f, 0 ), find( "YesButton" ).transform.localPosition );
