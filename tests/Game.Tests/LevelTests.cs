@@ -106,16 +106,26 @@ public class LevelTests : LevelWorld
     }
 
     /// <summary>
+    /// The Slinky's place seen from the grab point.
+    /// </summary>
+    static Vector2 fromGrabber { get { return slinky.rigidBody.position - (Vector2)find( "Grabber" ).transform.position; } }
+
+    /// <summary>
     /// Signed speed round the grab point: above zero anticlockwise.
     /// </summary>
     static float swing
     {
         get
         {
-            Vector2 r = slinky.rigidBody.position - (Vector2)find( "Grabber" ).transform.position, v = slinky.rigidBody.velocity;
+            Vector2 r = fromGrabber, v = slinky.rigidBody.velocity;
             return r.x * v.y - r.y * v.x;
         }
     }
+
+    /// <summary>
+    /// Angle of the Slinky round the grab point, in degrees from 0 to 360.
+    /// </summary>
+    static float angle { get { return (Mathf.Atan2( fromGrabber.y, fromGrabber.x ) * Mathf.Rad2Deg + 360) % 360; } }
 
     [Fact]
     public void HoldingNearAGrabPointGrabsItAndReleasingLetsGo()
@@ -229,18 +239,6 @@ public class LevelTests : LevelWorld
         run( "key Escape", "wait 3" );
         Assert.Equal( "main_menu", SceneManager.GetActiveScene().name );
         Assert.NotNull( find( "Adventure" ) );   // under the rank screen counting the new stars
-    }
-
-    /// <summary>
-    /// Angle of the Slinky round the grab point, in degrees from 0 to 360.
-    /// </summary>
-    static float angle
-    {
-        get
-        {
-            Vector2 r = slinky.rigidBody.position - (Vector2)find( "Grabber" ).transform.position;
-            return (Mathf.Atan2( r.y, r.x ) * Mathf.Rad2Deg + 360) % 360;
-        }
     }
 
     [Fact]
