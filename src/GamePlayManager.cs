@@ -105,19 +105,20 @@ public class GamePlayManager : MonoBehaviour
 	/// </summary>
 	public void pause( bool paused )
 	{
-		if( paused == true )
+		// A second pause call in a row keeps the scale stored by the first.
+		if( paused == true && Time.timeScale > 0.0f )
 		{
 			// Keep track of previous time scale
 			mCurrentTimeScale = Time.timeScale;
 		}
 
-		// A second pause call in a row stores 0 as the scale to restore, so the later unpause
-		// leaves the game frozen.
 		Time.timeScale = paused == true ? 0.0f : mCurrentTimeScale;
 	}
 
 	public void restartLevel()
 	{
+		// Ends a game loop still running, so only the new one plays.
+		StopAllCoroutines();
 		GameStats.Instance.timerPause();
 
 		Slinky.instance.gameObject.SetActive( false );
@@ -449,7 +450,8 @@ public class GamePlayManager : MonoBehaviour
 
 		// Note: This ugliness is to update the time spent since
 		// when exit the game, the current game info is discarded.
-		storyData.TimeElapsed = (int)Mathf.Min( Mathf.Round( GameStats.Instance.TimeElapsed ), storyData.TimeElapsed );
+		// The best time is kept; 0 means the level has no time yet.
+		storyData.TimeElapsed = (int)Mathf.Min( Mathf.Round( GameStats.Instance.TimeElapsed ), storyData.TimeElapsed == 0 ? float.MaxValue : storyData.TimeElapsed );
 
 		if( GameStats.Instance.IsSecretStarCollected == true && storyData.SpecialStar == false )
 		{

@@ -62,9 +62,9 @@ public class GameStats : MonoBehaviour
 
     public void addLife()
     {
-        // The setter ignores values of 9 or more, so at 9 lives the sound is skipped and Life
+        // The setter ignores values of 9 or more, so at 8 lives the sound is skipped and Life
         // stays put, but PowerUpCollected still counts.
-        if (Life < 9)
+        if (Life < 8)
         {
             SoundManager.Instance.playCue("game", "life_up");
         }
@@ -116,12 +116,14 @@ public class GameStats : MonoBehaviour
         // Backdates the start by the time already run, so a resume after timerPause carries on
         // from the same elapsed value.
         mTimer.TimeStart = Time.time - mTimer.CacheDuration;
+        // Only one timer loop runs, however soon after a pause it is started again.
+        StopAllCoroutines();
         StartCoroutine(timerImp());
     }
 
     /// <summary>
-    /// The coroutine sees IsRunning false on its next pass and exits; timerStart then starts a
-    /// fresh one.
+    /// The coroutine sees IsRunning false on its next pass and exits; timerStart stops it and
+    /// starts a fresh one.
     /// </summary>
     public void timerPause() { mTimer.IsRunning = false; mTimer.CacheDuration = Time.time - mTimer.TimeStart; }
 

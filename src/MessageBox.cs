@@ -85,15 +85,19 @@ public class MessageBox : GuiPage
         mText.text = messageInfo.message;
         bool showButton = (messageInfo.buttonText != null);
         mButton.SetActive( showButton );
-        // A hidden button keeps the callback left from an earlier message.
+        // A hidden button drops the callback left from an earlier message.
         if( showButton )
             mOnDismiss = messageInfo.onDismiss;
+        else
+            mOnDismiss = null;
 
         bool showButton2 = (messageInfo.buttonText2 != null);
         mButton2.SetActive( showButton2 );
 
         if( showButton2 )
             mOnDismiss2 = messageInfo.onDismiss2;
+        else
+            mOnDismiss2 = null;
 
         if( showButton && showButton2 )
         {
@@ -129,13 +133,13 @@ public class MessageBox : GuiPage
 
     public static void showButtonMessage( string message, bool showYes, Action onDismiss = null )
     {
-        // Passing an empty string rather than null makes the button show.
-        instance._stateMachine.requestState( instance, StateMachine.TransitionMode.Push, new MessageInfo( message, string.Empty, onDismiss ) );
+        // An empty string rather than null makes the button show.
+        instance._stateMachine.requestState( instance, StateMachine.TransitionMode.Push, new MessageInfo( message, showYes ? string.Empty : null, onDismiss ) );
     }
 
     public static void showButtonMessage( string message, bool showYes, bool showNo, Action onDismiss = null, Action onDismiss2 = null )
     {
-        instance._stateMachine.requestState( instance, StateMachine.TransitionMode.Push, new MessageInfo( message, string.Empty, string.Empty, onDismiss, onDismiss2 ) );
+        instance._stateMachine.requestState( instance, StateMachine.TransitionMode.Push, new MessageInfo( message, showYes ? string.Empty : null, showNo ? string.Empty : null, onDismiss, onDismiss2 ) );
     }
 
     public static void hideMessage()

@@ -411,9 +411,9 @@ public partial class ProgressTracker {
                     // parentheses and splitting on commas.
                     vector = vector.Replace("(", string.Empty).Replace(")", string.Empty);
                     string[] tokens = vector.Split(',');
-                    // Convert.ToSingle uses the current culture, so the parse can fail where the
-                    // decimal separator is a comma.
-                    mAccelerometerCalibration = new Vector3(Convert.ToSingle(tokens[0]), Convert.ToSingle(tokens[1]), Convert.ToSingle(tokens[2]));
+                    // Parsed in the invariant culture saveSettings writes it in, whatever the device's
+                    // decimal separator.
+                    mAccelerometerCalibration = new Vector3(Convert.ToSingle(tokens[0], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[1], CultureInfo.InvariantCulture), Convert.ToSingle(tokens[2], CultureInfo.InvariantCulture));
                     Debug.Log("TODO: Set AccelerometerCalibration");
                     break;
             }
@@ -511,8 +511,9 @@ public partial class ProgressTracker {
         hashtable["SoundEffectVolume"] = mSfxVolume;
         hashtable["MusicVolume"] = mMusicVolume;
         hashtable["EnableRumble"] = mEnableRumble;
-        // Stored as Vector3.ToString, which loadSettings parses back component by component.
-        hashtable["AccelerometerCalibration"] = mAccelerometerCalibration.ToString();
+        // Stored in the Vector3.ToString form at full precision in the invariant culture, which
+        // loadSettings parses back component by component.
+        hashtable["AccelerometerCalibration"] = string.Format(CultureInfo.InvariantCulture, "({0:R}, {1:R}, {2:R})", mAccelerometerCalibration.x, mAccelerometerCalibration.y, mAccelerometerCalibration.z);
         return hashtable;
     }
 
@@ -521,17 +522,18 @@ public partial class ProgressTracker {
     }
 
     public void SetAchievement(Achievements achievement, bool state) {
-        // Save runs before the bit changes, so the write holds the previous flag state, not the
-        // one being set.
-        if (!GetAchievement(achievement)) {
-            Save();
-        }
+        // Save runs after the bit changes, so the write holds the flag state being set.
+        bool wasSet = GetAchievement(achievement);
 
         if (state) {
             mAchievements |= (int)achievement;
         }
         else {
             mAchievements &= ~((int)achievement);
+        }
+
+        if (!wasSet) {
+            Save();
         }
     }
 
@@ -639,6 +641,9 @@ public partial class ProgressTracker {
         mAbilities = 0;
         mRank = Rank.UNKNOWN;
         mAchievements = 0;
+        foreach (AchievementData data in mAchievementData.Values) {
+            data.Value = data.Target = 0;
+        }
         mFirstRun = true;
         mFirstRunTime = DateTime.Now;
 

@@ -22,6 +22,8 @@ public class SFX : MonoBehaviour
 
 	public void playOneShot(AudioClip clip, float volume=1)
 	{
+		// A reused player starts without the callback its last user set.
+		evtOnKill = null;
 		mAudioSource.volume = volume;
 		mAudioSource.PlayOneShot(clip);
 		// Lifetime is the clip length, after which the player returns itself to the pool.

@@ -109,6 +109,9 @@ public static class SecuredPlayerPrefs {
     }
 
     public static void save() {
+        if (sData == null && init() == false) {
+            return;
+        }
         // Writes the whole table each time; there is no partial update of the file.
         string json = sData.toJson();
         int dataLength = System.Text.Encoding.Default.GetByteCount(json);

@@ -166,12 +166,11 @@ public class Slinky : MonoBehaviour {
 
 		if (mAllowNudge) {
 			float roll = mAccelerometerController.getAnalogValue().x;
-			// A zero roll returns early, which also skips updateAccelerating for that step.
-			if (roll == 0) {
-				return;
+			// A zero roll adds no force; updateAccelerating still runs for that step.
+			if (roll != 0) {
+				// nudge player left or right
+				addForce(Vector2.right * roll * mNudgeForce);
 			}
-			// nudge player left or right
-			addForce(Vector2.right * roll * mNudgeForce);
 		}
 		updateAccelerating();
 	}

@@ -30,4 +30,8 @@ public class SlinkyGhost : MonoBehaviour {
 	void OnEnable() {
 		mFadeSequence.Restart(true);
 	}
+
+	void OnDestroy() {
+		mFadeSequence.Kill();
+	}
 }

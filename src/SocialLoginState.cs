@@ -8,7 +8,7 @@ public class SocialLoginState : MonoBehaviour
 	//nextState
 	public State mNextState;
 	private float mTimedOutDuration = 10.0f;
-	private static bool sRunOnce = true;
+	private static bool sRunOnce = false;
 
 	private void Awake()
 	{

@@ -275,7 +275,8 @@ public class LevelTests : LevelWorld
         Assert.Equal( 31, PostLevelData.sNewEarnedFlags );
         Assert.Equal( 1, PostLevelData.sNextLevel );
 
-        long ms = (long)TimeSpan.FromSeconds( GameStats.Instance.TimeElapsed ).TotalMilliseconds;
+        float seconds = GameStats.Instance.TimeElapsed;
+        long ms = (long)TimeSpan.FromSeconds( seconds ).TotalMilliseconds;
         Assert.Equal( ms, PlayGamesPlatform.Instance.GetScore( CarneyvaleGPGS.leaderboard_level_1__5_stars ) );
         foreach( string id in new[] { CarneyvaleGPGS.achievement_perfect_runner, CarneyvaleGPGS.achievement_up_the_tempo, CarneyvaleGPGS.achievement_star_dreamer,
                                       CarneyvaleGPGS.achievement_over_the_top, CarneyvaleGPGS.achievement_flawless_run, CarneyvaleGPGS.achievement_elite_mission } )
@@ -290,6 +291,7 @@ public class LevelTests : LevelWorld
         Assert.Equal( 5, progress.StoryInfo[0].TotalStars );
         Assert.Equal( 10u, progress.StoryInfo[0].Collected );
         Assert.Equal( 1u, progress.StoryInfo[0].PowerUpCollected );
+        Assert.Equal( (int)Math.Round( seconds ), progress.StoryInfo[0].TimeElapsed );   // the best time
         Assert.False( progress.StoryInfo[1].Locked );
         Assert.Equal( 1 << 3, progress.Abilities );
         Assert.Equal( Rank.NEWBIE, progress.Rank );

@@ -97,12 +97,21 @@ public class MenuTests : World
         run( "wait 1" );
         Assert.Equal( "MainMenu", top( "MenuUI" ) );
         run( "click SettingsButton", "wait 1" );
+        // A No callback answered by Yes is not left for a later message without that button.
+        bool no = false;
+        MessageBox.showButtonMessage( "two", true, true, null, () => no = true );
+        run( "wait 1", "click YesButton", "wait 1" );
+        MessageBox.showButtonMessage( "yes only", true, false );
+        run( "wait 1" );
+        Assert.Null( find( "NoButton" ) );
+        run( "key Escape", "wait 1" );
         MessageBox.showMessage( "none" );
         run( "wait 1" );
         Assert.Equal( "none", text( "Message" ) );
         Assert.Null( find( "YesButton" ) ?? find( "NoButton" ) );
         run( "key Escape", "wait 1" );
         Assert.Equal( "Settings", top( "MenuUI" ) );
+        Assert.False( no );
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using SELDELOR.Save;
@@ -34,12 +35,20 @@ public class SaveTests : World
         Assert.DoesNotContain( "StoryMode", System.Text.Encoding.Latin1.GetString( data ) );
 
         p.StoryInfo[3].Locked = false;
-        p.Save();
+        p.AccelerometerCalibration = new Vector3( 0.5f, 0, -0.75f );
         DateTime firstRun = p.FirstRunTime;
-        nextRun();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo( "de-DE" );   // a device whose decimal separator is a comma
+            p.Save();
+            nextRun();
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
         run( "click PlayButton", "wait 1" );
         Assert.False( find<LevelItemUI>( "Stage4" ).mIsLocked );
         Assert.Equal( firstRun, ProgressTracker.Instance.FirstRunTime );
+        Assert.Equal( new Vector3( 0.5f, 0, -0.75f ), ProgressTracker.Instance.AccelerometerCalibration );
     }
 
     [Fact]
@@ -95,7 +104,9 @@ public class SaveTests : World
         Assert.Equal( 3, Convert.ToInt32( s.table["coins"] ) );
 
         SaveFile.Instance.reset();
+        s.store();   // a section alive at the reset writes back no old data
+        SaveFile.save();
         restart();
-        Assert.Equal( 1, new Section().mResets );
+        Assert.False( new Section().table.ContainsKey( "coins" ) );
     }
 }

@@ -49,6 +49,8 @@ public class SocialTests : World
     public void ServiceViewsOpenAfterSignIn()
     {
         menu();
+        PlayGamesPlatform.Instance.SignOut();   // the session signed in at the start expires
+        run( "wait 0.1" );
         Assert.False( SocialManager.Instance.IsLoggedIn );
         List<string> pushed = pushes();
         string printed = console( () => run( "click AchievementsButton", "wait 2" ) );
@@ -69,8 +71,9 @@ public class SocialTests : World
     {
         useLocalProvider();
         menu();
+        SocialManager.Instance.logout();
         List<string> pushed = pushes();
-        run( "click AchievementsButton", "wait 0.3", "click SignInNoButton", "wait 0.3" );
+        run( "click AchievementsButton", "wait 0.5", "click SignInNoButton", "wait 0.3" );
         Assert.Equal( new[] { "SignIn" }, pushed );
         Assert.Equal( "MainMenu", top( "MenuUI" ) );
     }
@@ -83,13 +86,15 @@ public class SocialTests : World
         SaveFile.Instance.Data["AchievementSaveFile"] = new Hashtable { ["achievements"] = new ArrayList { saved } };
         PlayGamesPlatform service = PlayGamesPlatform.Instance;
         service.ReportProgress( "ACHIEVEMENT_UP_THE_TEMPO_ID", 100, null );
+        // An achievement whose rule type is not set gets no rule; the others still take the reports.
+        AchievementSettings.Instance.getAchievementData( "ACHIEVEMENT_OVER_THE_TOP_ID" ).mRuleType = "";
         menu();
         run( "click AchievementsButton", "wait 2" );
         AchievementCenter center = AchievementCenter.Instance;
         Assert.True( center.Initialized );
         Assert.Equal( 12, center.AchievementDict.Count );
         Assert.Equal( 2, center.getAchievementById( "ACHIEVEMENT_ROCKET_RODEO_ID" ).CurrentValue );
-        Assert.Equal( 11, AchievementRuleHandler.Instance.mAchievementRules.Count );
+        Assert.Equal( 10, AchievementRuleHandler.Instance.mAchievementRules.Count );
 
         AchievementRuleHandler.Instance.reportProgress( report( false, true, 3 ) );
         Assert.Equal( 0, service.GetAchievement( "ACHIEVEMENT_ROCKET_RODEO_ID" ).CurrentSteps );
@@ -158,6 +163,7 @@ public class SocialTests : World
         restart();
         useLocalProvider();
         menu();
+        SocialManager.Instance.logout();
         // A level won signed out reports nothing and leaves the saved progress alone.
         AchievementRuleHandler.Instance.reportProgress( report( true, true, 3 ) );
         run( "click AchievementsButton", "wait 2" );

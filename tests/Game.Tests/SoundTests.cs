@@ -56,6 +56,9 @@ public class SoundTests : World
         Assert.Single( sound.mSFX2DCache );
         Assert.Single( sound.mSFX3DCache );
         Assert.Equal( 2, killed );
+        sound.playCue( "game", "wallHit" );   // a reused player without a callback of its own
+        run( "wait 0.2" );
+        Assert.Equal( 2, killed );
     }
 
     [Fact]

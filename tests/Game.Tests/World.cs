@@ -17,6 +17,10 @@ public abstract class World : IDisposable
     protected readonly string mSaveDir = Path.Combine( Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString( "N" ) );
     protected readonly StringWriter mOutput = new StringWriter();
 
+    static readonly FieldInfo sRunOnce = typeof( SocialLoginState ).GetField( "sRunOnce", BindingFlags.Static | BindingFlags.NonPublic );
+    // Read before any test starts the game: the value the field is declared with.
+    static readonly object sRunOnceDeclared = sRunOnce.GetValue( null );
+
     protected World()
     {
         resetStatics();
@@ -105,6 +109,6 @@ public abstract class World : IDisposable
         PostLevelData.sNewEarnedFlags = 0;
         TutorialScreen.sFirstRunTutorial = false;
         Grabber.sAllowSwitchDirection = false;
-        typeof( SocialLoginState ).GetField( "sRunOnce", BindingFlags.Static | BindingFlags.NonPublic ).SetValue( null, true );
+        sRunOnce.SetValue( null, sRunOnceDeclared );
     }
 }

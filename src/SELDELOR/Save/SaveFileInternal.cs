@@ -154,6 +154,8 @@ namespace SELDELOR.Save{
 
 		public void reset(){
 			mData = new Hashtable();
+			// Sections reload from the empty table, so none writes its old data back.
+			if(EvtOnLoad != null)EvtOnLoad();
 			// Forced dirty so save writes the empty table to storage at once.
 			IsDirty = true;
 			save();

@@ -192,7 +192,8 @@ namespace SELDELOR.Social.Achievement
         private void parseAchievementHashtable(Hashtable hashtable)
         {
             string id = hashtable["id"] as string;
-            // A saved id that is not in the dictionary throws a KeyNotFoundException.
+            // A saved id that is not in the dictionary is skipped.
+            if (!mAchievementDict.ContainsKey(id)) return;
             var achievement = getAchievementById(id);
             achievement.Completed = System.Convert.ToBoolean(hashtable["completed"]);
             // Completed entries only store their completion, so their progress is set to the

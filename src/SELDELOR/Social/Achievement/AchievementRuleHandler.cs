@@ -37,8 +37,11 @@ namespace SELDELOR.Social.Achievement
                 }
 
                 AchievementRule rule = AchievementRule.getRule(achievement);
-                // getRule can return null, which would make reportProgress throw.
-                mAchievementRules.Add(rule);
+                // getRule returns null (and logs why) for an achievement it can't make a rule for.
+                if (rule != null)
+                {
+                    mAchievementRules.Add(rule);
+                }
             }
         }
 
