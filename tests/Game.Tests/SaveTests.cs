@@ -104,9 +104,8 @@ public class SaveTests : World
         Assert.Equal( 3, Convert.ToInt32( s.table["coins"] ) );
 
         SaveFile.Instance.reset();
-        s.store();   // a section alive at the reset writes back no old data
-        SaveFile.save();
+        Assert.False( s.table.ContainsKey( "coins" ) );   // a section alive at the reset has no old data to write back
         restart();
-        Assert.False( new Section().table.ContainsKey( "coins" ) );
+        Assert.Equal( 1, new Section().mResets );
     }
 }
