@@ -223,7 +223,7 @@ public class Hud : MonoBehaviour {
 	private void onLosePerfect(GameObject targetPerfectGO)
 	{
 		// clone
-		GameObject perfectGO = (GameObject) GameObject.Instantiate(targetPerfectGO);
+		GameObject perfectGO = GameObject.Instantiate(targetPerfectGO);
 		perfectGO.transform.position = targetPerfectGO.transform.position;
 		tk2dBaseSprite perfect = perfectGO.GetComponent<tk2dBaseSprite>();
 		perfect.scale = new Vector3(mLoseScaleInitial, mLoseScaleInitial, 1f);
@@ -242,7 +242,7 @@ public class Hud : MonoBehaviour {
 	private void onGainsPerfect(GameObject targetOverlayIconGO)
 	{
 		// clone
-		GameObject cloneGO = (GameObject) GameObject.Instantiate(targetOverlayIconGO);
+		GameObject cloneGO = GameObject.Instantiate(targetOverlayIconGO);
 		cloneGO.transform.position = targetOverlayIconGO.transform.position;
 		cloneGO.SetActive(true);
 		cloneGO.transform.localScale = new Vector3(mGainsScaleInitial, mGainsScaleInitial, 1f);

@@ -116,7 +116,7 @@ public static class SecuredPlayerPrefs {
         string json = sData.toJson();
         int dataLength = System.Text.Encoding.Default.GetByteCount(json);
         // data block size must be multiple of 8
-        int totalLength = (int)Mathf.CeilToInt(dataLength / 8f) * 8;
+        int totalLength = Mathf.CeilToInt(dataLength / 8f) * 8;
         byte[] data = new byte[totalLength];
         // Assumes the Default encoding's byte count matches GetByteCount above, so the padding
         // starts right after the text.

@@ -68,10 +68,10 @@ public class Slinky : MonoBehaviour {
 		rigidBody = GetComponent<Rigidbody2D>();
 		rigidBodies = GetComponentsInChildren<Rigidbody2D>();
 		// ChaseCam.instance must already exist when Awake runs, or this line throws.
-		mAccelerometerController = ((Component)ChaseCam.instance).GetComponentInChildren<AccelerometerController>();
+		mAccelerometerController = ChaseCam.instance.GetComponentInChildren<AccelerometerController>();
 
 		// The ghost is created once and reused for every hit, not spawned per hit.
-		mSlinklyGhostInstance = (GameObject)Instantiate(mSlinklyGhost);
+		mSlinklyGhostInstance = Instantiate(mSlinklyGhost);
 		mSlinklyGhostInstance.SetActive(false);
 		mSprites = GetComponentsInChildren<tk2dSprite>();
 

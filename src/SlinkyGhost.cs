@@ -14,7 +14,7 @@ public class SlinkyGhost : MonoBehaviour {
 	void Awake() {
 		mFadeSequence = DOTween.Sequence();
 		// Ghost sprites start at about 70% alpha and fade to zero after the delay.
-		Color fadeColor = new Color(1.0f, 1.0f, 1.0f, 1.0f * 0.705f);
+		Color fadeColor = new Color(1.0f, 1.0f, 1.0f, 0.705f);
 		tk2dSprite[] sprites = GetComponentsInChildren<tk2dSprite>();
 		foreach(tk2dSprite sprite in sprites) {
 			sprite.color = fadeColor;

@@ -130,7 +130,7 @@ public class SoundManager:MonoBehaviour
 		else 
 		{
 			// Built on demand when the pool is empty; the pool has no upper bound.
-			var clone = (GameObject)Instantiate(sfx);
+			var clone = Instantiate(sfx);
 			source = clone.AddComponent<SFX>();
 			source.mIs3D = false;
 			source.mAudioSource = clone.GetComponent<AudioSource>();
@@ -151,7 +151,7 @@ public class SoundManager:MonoBehaviour
 		}
 		else 
 		{
-			var clone = (GameObject)Instantiate(sfx);
+			var clone = Instantiate(sfx);
 			source = clone.AddComponent<SFX>();
 			source.mIs3D = true;
 			source.mAudioSource = clone.GetComponent<AudioSource>();

@@ -243,7 +243,7 @@ public class TutorialScreen : MonoBehaviour {
 			// reuses the existing objects.
 			if (mPageGOs.Count == i)
 			{
-				mPageGOs.Add(GameObject.Instantiate(mBasePageGO) as GameObject);
+				mPageGOs.Add(GameObject.Instantiate(mBasePageGO));
 				mPageGOs[i].transform.parent = mPageHolder;
 				mPageGOs[i].transform.localPosition = new Vector3(mDistBetweenPage * i, 0f, 0f);	
 			}

@@ -138,7 +138,7 @@ public class VictoryUI : GuiPage {
 		// earned stars
 		for (int i = 0; i < starEarned; ++i)
 		{
-			GameObject starGO = (GameObject)GameObject.Instantiate(mStarEarnedGO);
+			GameObject starGO = GameObject.Instantiate(mStarEarnedGO);
 			starGO.transform.parent = mStarEarnedHolder;
 			starGO.transform.localPosition = new Vector3(i * mGapsBetweenStarEarned, 0f, 0f);
 			starGO.SetActive(true);

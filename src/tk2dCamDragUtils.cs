@@ -17,7 +17,7 @@ public class tk2dUISpriteAnimator : tk2dSpriteAnimator {
 /// the game is paused.
 /// </summary>
 public static class tk2dUITime {
-    private static double lastRealTime = 0.0f;
+    private static double lastRealTime = 0.0;
     private static float _deltaTime = 1.0f / 60.0f;
     public static float deltaTime { get { return _deltaTime; } }
 
