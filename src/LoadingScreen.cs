@@ -32,12 +32,10 @@ public class LoadingScreen : MonoBehaviour {
         // mTargetLevel stays -1 when loading by scene name, so a generic message is shown instead
         // of a level number.
         if (mTargetLevel == -1) {
-            string text3 = LanguageManager.Instance.GetTextValue("loading_progress");
-            mText.text = text3;
+            mText.text = LanguageManager.Instance.GetTextValue("loading_progress");
         } else {
-            string text2 = LanguageManager.Instance.GetTextValue("loading_level"); 
-            string text3 = String.Format(text2, mTargetLevel);
-            mText.text = text3;
+            string levelFormat = LanguageManager.Instance.GetTextValue("loading_level");
+            mText.text = String.Format(levelFormat, mTargetLevel);
         }
         // Commit first so the renderer bounds read below match the new text.
         mText.Commit();

@@ -22,11 +22,9 @@ public class SocialLoginState : MonoBehaviour
 		if (sRunOnce)
 		{
 			SocialManager.Instance.login(null, true);
-			{
-				sm.requestState(mNextState,
-				                StateMachine.TransitionMode.Replace,
-				                null);
-			}
+			sm.requestState(mNextState,
+			                StateMachine.TransitionMode.Replace,
+			                null);
 
 			yield break;
 		}

@@ -118,7 +118,6 @@ public class SoundManager:MonoBehaviour
 
 	public SFX getSFX2D()
 	{
-		var sfx = mSFX2DPrefab;
 		SFX source;
 
 		if (mSFX2DCache.Count>0)
@@ -130,7 +129,7 @@ public class SoundManager:MonoBehaviour
 		else 
 		{
 			// Built on demand when the pool is empty; the pool has no upper bound.
-			var clone = Instantiate(sfx);
+			var clone = Instantiate(mSFX2DPrefab);
 			source = clone.AddComponent<SFX>();
 			source.mIs3D = false;
 			source.mAudioSource = clone.GetComponent<AudioSource>();
@@ -141,7 +140,6 @@ public class SoundManager:MonoBehaviour
 	}
 	public SFX getSFX3D()
 	{
-		var sfx = mSFX3DPrefab;
 		SFX source;
 		if (mSFX3DCache.Count>0)
 		{
@@ -151,7 +149,7 @@ public class SoundManager:MonoBehaviour
 		}
 		else 
 		{
-			var clone = Instantiate(sfx);
+			var clone = Instantiate(mSFX3DPrefab);
 			source = clone.AddComponent<SFX>();
 			source.mIs3D = true;
 			source.mAudioSource = clone.GetComponent<AudioSource>();

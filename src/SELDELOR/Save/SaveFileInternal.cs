@@ -40,8 +40,6 @@ namespace SELDELOR.Save{
 		public Action EvtOnLoad;
 
 
-		private static Dictionary<string, int> my;
-
 		private void initialize(){
 			if(Initialized)return;
 			Initialized = true;

@@ -9,8 +9,7 @@ namespace SELDELOR.Social
     {
         public SocialGameCenter()
         {
-            GameCenterPlatform gameCenterPlatform = new GameCenterPlatform();
-            UnityEngine.Social.Active = gameCenterPlatform;
+            UnityEngine.Social.Active = new GameCenterPlatform();
             // Has Game Center show its own banner when an achievement is completed.
             GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
         }
