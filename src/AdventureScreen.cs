@@ -169,11 +169,11 @@ public class AdventureScreen : GuiPage {
         mIcon_PerfectRun.SetActive(levelData.CleanFinish && ((PostLevelData.sNewEarnedFlags & 16) == 0));
     }
 
-	private void onToggleChanged(tk2dUIToggleButtonGroup toggle) {
+	private void onToggleChanged(tk2dUIToggleButtonGroup group) {
 		if (mPreventToggleCallback) return;
-        StaticGameData.sCurrentLevel = toggle.SelectedIndex;
+        StaticGameData.sCurrentLevel = group.SelectedIndex;
 		refreshLevelInfo(ProgressTracker.Instance.StoryInfo[StaticGameData.sCurrentLevel]);
-        toggle.SelectedToggleButton.transform.onClicked();
+        group.SelectedToggleButton.transform.onClicked();
 	}
 
     public void select(LevelItemUI levelItem) {
@@ -188,11 +188,11 @@ public class AdventureScreen : GuiPage {
 		}
     }
 
-    private void animateNewEarn(Transform transform, Action callback = null) {
-        transform.gameObject.SetActive(true);
+    private void animateNewEarn(Transform icon, Action callback = null) {
+        icon.gameObject.SetActive(true);
         // Starts at double size and eases back to 1 with an overshoot.
-        transform.localScale = Vector3.one * 2.0f;
-        transform
+        icon.localScale = Vector3.one * 2.0f;
+        icon
             .DOScale(1.0f, mNewEarnTweenDuration)
             .SetEase(Ease.OutBack)
             .OnComplete(() => {

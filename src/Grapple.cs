@@ -137,8 +137,8 @@ public class Grapple : MonoBehaviour
     protected virtual void Update()
     {
         // Faces the Cannon while the Slinky is missing or inactive.
-        Transform comparer = (Slinky.instance != null && Slinky.instance.gameObject.activeSelf) ? Slinky.instance.transform : Cannon.instance.transform;
-        Vector2 diffPos = comparer.position - transform.position;
+        Transform target = (Slinky.instance != null && Slinky.instance.gameObject.activeSelf) ? Slinky.instance.transform : Cannon.instance.transform;
+        Vector2 diffPos = target.position - transform.position;
         // Atan2(x, y) measures from up, matching the arm pointing along local up.
         float radians = Mathf.Atan2(diffPos.x, diffPos.y);
         float angle = radians * Mathf.Rad2Deg;

@@ -39,10 +39,10 @@ public class LoadingScreen : MonoBehaviour {
         }
         // Commit first so the renderer bounds read below match the new text.
         mText.Commit();
-        Bounds boundsWidth = mText.GetComponent<Renderer>().bounds;
+        Bounds textBounds = mText.GetComponent<Renderer>().bounds;
         // Places the icon right of the text: half the text width plus half the icon width plus a
         // 0.1 gap.
-        mSlinkyIcon.transform.position = mText.transform.position + new Vector3(boundsWidth.extents.x + mSlinkyIcon.CurrentSprite.GetBounds().extents.x + 0.1f, 0);
+        mSlinkyIcon.transform.position = mText.transform.position + new Vector3(textBounds.extents.x + mSlinkyIcon.CurrentSprite.GetBounds().extents.x + 0.1f, 0);
 
         // Collected once and reused for the fade-out, so children added later are not faded.
         tk2dBaseSprite[] sprites = GetComponentsInChildren<tk2dBaseSprite>();

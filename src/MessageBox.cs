@@ -48,7 +48,7 @@ public class MessageBox : GuiPage
 
     public static MessageBox instance { get; private set; }
 
-    StateMachine sStateMachine;
+    StateMachine mStateMachine;
 
     Vector3[] mDefaultButtonPosition = new Vector3[2] { new Vector3( -1.35f, -2.025f, 0f ), new Vector3( 1.35f, -2.025f, 0f ) };
 
@@ -60,14 +60,14 @@ public class MessageBox : GuiPage
     {
         get
         {
-            if( sStateMachine == null )
+            if( mStateMachine == null )
             {
-                sStateMachine = GetComponentInParent<StateMachine>();
+                mStateMachine = GetComponentInParent<StateMachine>();
 
-                sStateMachine.EvtOnPush += handleEvtOnPush;
+                mStateMachine.EvtOnPush += handleEvtOnPush;
             }
 
-            return sStateMachine;
+            return mStateMachine;
         }
     }
 

@@ -33,9 +33,9 @@ public class ParallaxTiles : MonoBehaviour
         mTiles[0] = mSprite.transform;
         for (int i = 1; i < tileCount; ++i)
         {
-            GameObject obj = Instantiate(mSprite.gameObject);
-            obj.transform.SetParent(transform, false);
-            mTiles[i] = obj.transform;
+            GameObject tile = Instantiate(mSprite.gameObject);
+            tile.transform.SetParent(transform, false);
+            mTiles[i] = tile.transform;
         }
 	}
 

@@ -294,20 +294,20 @@ public partial class ProgressTracker {
                 case "achievementList":
                     ArrayList list = (ArrayList)hashtable[key];
                     foreach (object item in list) {
-                        Hashtable obj = (Hashtable)item;
+                        Hashtable entry = (Hashtable)item;
                         int achievement = 0;
                         int value = 0;
                         int target = 0;
-                        foreach (string field in obj.Keys) {
+                        foreach (string field in entry.Keys) {
                             switch (field) {
                                 case "achievement":
-                                    achievement = Convert.ToInt32(obj[field]);
+                                    achievement = Convert.ToInt32(entry[field]);
                                     break;
                                 case "value":
-                                    value = Convert.ToInt32(obj[field]);
+                                    value = Convert.ToInt32(entry[field]);
                                     break;
                                 case "target":
-                                    target = Convert.ToInt32(obj[field]);
+                                    target = Convert.ToInt32(entry[field]);
                                     break;
                             }
                         }
@@ -330,52 +330,52 @@ public partial class ProgressTracker {
                 case "storyList":
                     ArrayList list = (ArrayList)hashtable[key];
                     foreach (object item in list) {
-                        Hashtable obj = (Hashtable)item;
+                        Hashtable entry = (Hashtable)item;
                         LevelData level = new LevelData();
                         // The level is added before its fields are read, so a level with no
                         // recognised fields still takes a slot with default values.
                         mStoryInfo.Add(level);
 
-                        foreach (string field in obj.Keys) {
+                        foreach (string field in entry.Keys) {
                             switch (field) {
                                 case "locked":
-                                    level.Locked = Convert.ToBoolean(obj[field]);
+                                    level.Locked = Convert.ToBoolean(entry[field]);
                                     break;
                                 case "firstRun":
-                                    level.FirstRun = Convert.ToBoolean(obj[field]);
+                                    level.FirstRun = Convert.ToBoolean(entry[field]);
                                     break;
                                 case "name":
-                                    level.Name = (string)obj[field];
+                                    level.Name = (string)entry[field];
                                     break;
                                 case "theme":
-                                    level.Theme = (string)obj[field];
+                                    level.Theme = (string)entry[field];
                                     break;
                                 case "score":
-                                    level.Score = Convert.ToUInt32(obj[field]);
+                                    level.Score = Convert.ToUInt32(entry[field]);
                                     break;
                                 case "flag":
-                                    level.StarFlag = Convert.ToInt32(obj[field]);
+                                    level.StarFlag = Convert.ToInt32(entry[field]);
                                     break;
                                 case "collected":
-                                    level.Collected = Convert.ToUInt32(obj[field]);
+                                    level.Collected = Convert.ToUInt32(entry[field]);
                                     break;
                                 case "collectableCount":
-                                    level.CollectableCount = Convert.ToUInt32(obj[field]);
+                                    level.CollectableCount = Convert.ToUInt32(entry[field]);
                                     break;
                                 case "powerUpCollected":
-                                    level.PowerUpCollected = Convert.ToUInt32(obj[field]);
+                                    level.PowerUpCollected = Convert.ToUInt32(entry[field]);
                                     break;
                                 case "powerUpCollectableCount":
-                                    level.PowerUpCollectableCount = Convert.ToUInt32(obj[field]);
+                                    level.PowerUpCollectableCount = Convert.ToUInt32(entry[field]);
                                     break;
                                 case "timeElapsed":
-                                    level.TimeElapsed = Convert.ToInt32(obj[field]);
+                                    level.TimeElapsed = Convert.ToInt32(entry[field]);
                                     break;
                                 case "timeTarget":
-                                    level.TimeTarget = Convert.ToInt32(obj[field]);
+                                    level.TimeTarget = Convert.ToInt32(entry[field]);
                                     break;
                                 case "xml":
-                                    level.File = (string)obj[field];
+                                    level.File = (string)entry[field];
                                     break;
                             }
                         }

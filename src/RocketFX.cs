@@ -48,9 +48,9 @@ public class RocketFX : Prop
 		}
         else
         {
-            Vector2 direction = transform.up * mRocketForce;
-            direction -= mRigidBody.velocity * mDamper;
-            mRigidBody.AddForce(direction);
+            Vector2 force = transform.up * mRocketForce;
+            force -= mRigidBody.velocity * mDamper;
+            mRigidBody.AddForce(force);
 
             Vector2 vel = mRigidBody.velocity;
             // Near-zero speed gives no steady heading, so the rotation is kept.

@@ -136,15 +136,15 @@ public class Slinky : MonoBehaviour {
 			return;
 		}
 
-		Transform pf = mSlinklyGhostInstance.transform;
+		Transform ghostTransform = mSlinklyGhostInstance.transform;
 		// The ghost is deactivated before its state is copied so that activating it again fires
 		// SlinkyGhost.OnEnable and restarts its fade.
 		mSlinklyGhostInstance.SetActive(false);
 
 		mInvincibleEndTime = Time.fixedTime + sInvincibleDuration;
-		PrefabHelper.CopyState(pf, this.transform, 1u);
-		pf.localPosition = this.transform.localPosition;
-		pf.localRotation = this.transform.localRotation;
+		PrefabHelper.CopyState(ghostTransform, this.transform, 1u);
+		ghostTransform.localPosition = this.transform.localPosition;
+		ghostTransform.localRotation = this.transform.localRotation;
 
 		mSlinklyGhostInstance.SetActive(true);
 

@@ -47,15 +47,15 @@ public class TutorialManager
 		mTutorialDescription = new Dictionary<int, List<string>>();
 		int  level = 0;
 		int count = 0;
-		foreach (XElement el in doc.Elements())
+		foreach (XElement listElement in doc.Elements())
 		{
-			if (el.Name == "tutorialList")
+			if (listElement.Name == "tutorialList")
 			{
-				foreach (XElement el2 in el.Elements())
+				foreach (XElement tutorialElement in listElement.Elements())
 				{
-					if (el2.Name == "tutorial")
+					if (tutorialElement.Name == "tutorial")
 					{
-						foreach (XAttribute attribute in el2.Attributes())
+						foreach (XAttribute attribute in tutorialElement.Attributes())
 						{
 							if (attribute.Name == "level")
 							{
@@ -72,14 +72,14 @@ public class TutorialManager
 						// Every child element adds a slot to all three lists, even when it is not
 						// a tutorialEntry. This keeps panel, title and text index-aligned. Missing
 						// attributes stay empty.
-						foreach (XElement el3 in el2.Elements())
+						foreach (XElement entryElement in tutorialElement.Elements())
 						{
 							mTutorials[level].Add(string.Empty);
 							mTutorialTitle[level].Add(string.Empty);
 							mTutorialDescription[level].Add(string.Empty);
-							if (el3.Name == "tutorialEntry")
+							if (entryElement.Name == "tutorialEntry")
 							{
-								foreach (XAttribute attribute in el3.Attributes())
+								foreach (XAttribute attribute in entryElement.Attributes())
 								{
 									if (attribute.Name == "text")
 									{

@@ -191,33 +191,33 @@ public class TutorialScreen : MonoBehaviour {
 		
 		//generate title
 		mTitles = new List<string>();
-		var beforeTitles = TutorialManager.Instance.GetTutorialTitlesBefore(maxTutorialLevel);
+		var titleKeys = TutorialManager.Instance.GetTutorialTitlesBefore(maxTutorialLevel);
 		// The order is earlier levels, then the current level, then later levels. Descriptions and
 		// panels must be built in the same order so indices match.
-		beforeTitles.AddRange(TutorialManager.Instance.GetTutorialTitle(maxTutorialLevel));
-		beforeTitles.AddRange(TutorialManager.Instance.GetTutorialTitlesAfter(maxTutorialLevel));
-		for (int i = 0; i < beforeTitles.Count; i++)
+		titleKeys.AddRange(TutorialManager.Instance.GetTutorialTitle(maxTutorialLevel));
+		titleKeys.AddRange(TutorialManager.Instance.GetTutorialTitlesAfter(maxTutorialLevel));
+		for (int i = 0; i < titleKeys.Count; i++)
 		{
 			mTitles.Add(string.Empty);
 			// Empty keys stay empty instead of being localized, which keeps list positions
 			// aligned.
-			if (beforeTitles[i] != string.Empty)
+			if (titleKeys[i] != string.Empty)
 			{
-				mTitles[i] = SmartLocalization.LanguageManager.Instance.GetTextValue(beforeTitles[i]);
+				mTitles[i] = SmartLocalization.LanguageManager.Instance.GetTextValue(titleKeys[i]);
 			}
 		}
 		
 		//generate description
 		mDescriptions = new List<string>();
-		var beforeDescriptions = TutorialManager.Instance.GetTutorialDescriptionsBefore(maxTutorialLevel);
-		beforeDescriptions.AddRange(TutorialManager.Instance.GetTutorialDescription(maxTutorialLevel));
-		beforeDescriptions.AddRange(TutorialManager.Instance.GetTutorialDescriptionsAfter(maxTutorialLevel));
-		for (int i = 0; i < beforeDescriptions.Count; i++)
+		var descriptionKeys = TutorialManager.Instance.GetTutorialDescriptionsBefore(maxTutorialLevel);
+		descriptionKeys.AddRange(TutorialManager.Instance.GetTutorialDescription(maxTutorialLevel));
+		descriptionKeys.AddRange(TutorialManager.Instance.GetTutorialDescriptionsAfter(maxTutorialLevel));
+		for (int i = 0; i < descriptionKeys.Count; i++)
 		{
 			mDescriptions.Add(string.Empty);
-			if (beforeDescriptions[i] != string.Empty)
+			if (descriptionKeys[i] != string.Empty)
 			{
-				mDescriptions[i] = SmartLocalization.LanguageManager.Instance.GetTextValue(beforeDescriptions[i]);
+				mDescriptions[i] = SmartLocalization.LanguageManager.Instance.GetTextValue(descriptionKeys[i]);
 			}
 		}
 		

@@ -19,7 +19,7 @@ public static class tk2dUtils
   public static Vector2 inchToWorldSpace( this tk2dCamera cam, Vector2 inchSize )
   {
     // Reciprocals let Vector2.Scale divide per axis, matching the two single-axis methods.
-    Vector2 tweak = new Vector2( 1.0f/ScreenUtils.GameWidth, 1.0f/ScreenUtils.GameHeight );
-    return Vector2.Scale( inchSize * ScreenUtils.DPI, Vector2.Scale(cam.ScreenExtents.size, tweak) );
+    Vector2 invGameSize = new Vector2( 1.0f/ScreenUtils.GameWidth, 1.0f/ScreenUtils.GameHeight );
+    return Vector2.Scale( inchSize * ScreenUtils.DPI, Vector2.Scale(cam.ScreenExtents.size, invGameSize) );
   }
 }

@@ -181,8 +181,8 @@ namespace SELDELOR.Social.Achievement
                 return;
             }
 
-            ArrayList achivementArrayList = (ArrayList)hashtable["achievements"];
-            foreach (object achievementObj in achivementArrayList)
+            ArrayList achievementArrayList = (ArrayList)hashtable["achievements"];
+            foreach (object achievementObj in achievementArrayList)
             {
                 Hashtable achievementHashtable = achievementObj as Hashtable;
                 parseAchievementHashtable(achievementHashtable);

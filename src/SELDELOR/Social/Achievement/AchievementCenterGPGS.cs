@@ -23,7 +23,7 @@ namespace SELDELOR.Social.Achievement
             IAchievement achievement = AchievementCenter.Instance.AchievementDict[id];
             // Clamps progress to the target, passing through float on the way. For example, a
             // value of 15 with a target of 10 becomes 10.
-            double tmpValue = System.Convert.ToDouble(Mathf.Min(System.Convert.ToSingle(value), System.Convert.ToSingle(achievement.TargetValue)));
+            double clampedValue = System.Convert.ToDouble(Mathf.Min(System.Convert.ToSingle(value), System.Convert.ToSingle(achievement.TargetValue)));
             AchievementSaveFile.Instance.save();
 
             var gpgsAchievement = GooglePlayGames.PlayGamesPlatform.Instance.GetAchievement(id);
@@ -31,14 +31,14 @@ namespace SELDELOR.Social.Achievement
             {
                 // Incremental achievements take a delta and not an absolute value. With a clamped
                 // value of 7 and 4 steps already on the server, the increment is 3.
-                int increment = System.Convert.ToInt32(tmpValue - gpgsAchievement.CurrentSteps);
+                int increment = System.Convert.ToInt32(clampedValue - gpgsAchievement.CurrentSteps);
                 Logger.LogFormat("GPGS-IncrementAchievement: {0} {1}", id, increment);
                 _incrementAchievementImp(id, increment, callback);
             }
             else
             {
                 // Standard achievements take a percentage. For example, 3 of 4 gives 75.
-                double percent = tmpValue / achievement.TargetValue * 100;
+                double percent = clampedValue / achievement.TargetValue * 100;
                 Logger.LogFormat("GPGS-ReportProgress: {0} {1}", id, percent);
                 _reportProgressImp(id, percent, callback);
             }

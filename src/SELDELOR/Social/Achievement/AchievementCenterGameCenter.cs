@@ -5,13 +5,13 @@ namespace SELDELOR.Social.Achievement
 {
     public class AchievementCenterGameCenter : IAchievementCenter
     {
-        private iOSAchievementManager sIOSAchievementManager;
+        private iOSAchievementManager mIOSAchievementManager;
 
         #region Implementation
         public void initialize()
         {
             Logger.Log("Initializing AchievementCenter.GameCenter...");
-            sIOSAchievementManager = iOSAchievementManager.Instance;
+            mIOSAchievementManager = iOSAchievementManager.Instance;
 
             // Entries come from Game Center's descriptions, not AchievementSettings. Both loads
             // finish later, after this method has already returned.
@@ -55,9 +55,9 @@ namespace SELDELOR.Social.Achievement
             IAchievement achievement = AchievementCenter.Instance.AchievementDict[id];
             // Clamps progress to the target before turning it into a percentage. For example, 5 of
             // 20 gives 25%.
-            double tmpValue = Mathf.Min(System.Convert.ToSingle(value), System.Convert.ToSingle(achievement.TargetValue));
+            double clampedValue = Mathf.Min(System.Convert.ToSingle(value), System.Convert.ToSingle(achievement.TargetValue));
             AchievementSaveFile.Instance.save();
-            double percent = tmpValue / achievement.TargetValue * 100;
+            double percent = clampedValue / achievement.TargetValue * 100;
             Logger.LogFormat("GameCenter.reportProgress: {0} {1}%", id, percent);
             _reportProgressImp(id, percent, callback);
         }
@@ -66,7 +66,7 @@ namespace SELDELOR.Social.Achievement
         {
             // Sets the single shared result handler on the manager. Two overlapping reports would
             // leave only the second callback in place.
-            sIOSAchievementManager.EvtOnProgressReport = success => {
+            mIOSAchievementManager.EvtOnProgressReport = success => {
                 if (success)
                 {
                     IAchievement achievement = AchievementCenter.Instance.AchievementDict[id];
@@ -83,7 +83,7 @@ namespace SELDELOR.Social.Achievement
 
         public void reportComplete(string id, System.Action<bool> callback = null)
         {
-            sIOSAchievementManager.EvtOnProgressReport = success => {
+            mIOSAchievementManager.EvtOnProgressReport = success => {
                 if (success)
                 {
                     IAchievement achievement = AchievementCenter.Instance.AchievementDict[id];
