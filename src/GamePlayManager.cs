@@ -319,14 +319,14 @@ public class GamePlayManager : MonoBehaviour
 			// If we master level till this point, then turn on all related abilities
 			if( Level == 0 )
 			{
-				// Finishing level 0 sets bit 3, the value 8. Finishing level 1 sets bit 4, the
-				// value 16. Other levels add nothing.
-				abilities |= ( 1 << 3 );
+				// Finishing level 0 unlocks nudging, finishing level 1 switching the grab
+				// direction. Other levels add nothing.
+				abilities |= (int)AbilityType.NUDGE;
 				ProgressTracker.Instance.Abilities = abilities;
 			}
 			else if( Level == 1 )
 			{
-				abilities |= ( 1 << 4 );
+				abilities |= (int)AbilityType.GRABBER_CHANGE_DIR;
 				ProgressTracker.Instance.Abilities = abilities;
 			}
 		}

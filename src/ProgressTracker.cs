@@ -538,8 +538,8 @@ public partial class ProgressTracker {
     }
 
     public bool IsAllAchievementCompleted() {
-        // 4095 is 0xFFF: all twelve achievement bits set.
-        return mAchievements == 4095;
+        // All twelve achievement bits set.
+        return mAchievements == (int)Achievements.ACHIEVEMENT_MAX - 1;
     }
 
     public void SetAchievementValue(Achievements achievement, int value) {

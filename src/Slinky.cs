@@ -142,7 +142,7 @@ public class Slinky : MonoBehaviour {
 		mSlinklyGhostInstance.SetActive(false);
 
 		mInvincibleEndTime = Time.fixedTime + sInvincibleDuration;
-		PrefabHelper.CopyState(ghostTransform, this.transform, 1u);
+		PrefabHelper.CopyState(ghostTransform, this.transform, (uint)PrefabHelper.CopyMode.TRANSFORM);
 		ghostTransform.localPosition = this.transform.localPosition;
 		ghostTransform.localRotation = this.transform.localRotation;
 
@@ -214,12 +214,12 @@ public class Slinky : MonoBehaviour {
 	}
 
 	public void setAbility(int flags) {
-		// Bit 3 only ever turns nudging on and never clears it, while bit 4 is always written
-		// either way.
-		if ((flags & (1 << 3)) != 0) {
+		// NUDGE only ever turns nudging on and never clears it, while GRABBER_CHANGE_DIR is always
+		// written either way.
+		if ((flags & (int)AbilityType.NUDGE) != 0) {
 			mAllowNudge = true;
 		}
-		if ((flags & (1 << 4)) != 0) {
+		if ((flags & (int)AbilityType.GRABBER_CHANGE_DIR) != 0) {
 			Grabber.sAllowSwitchDirection = true;
 		}
 		else {
